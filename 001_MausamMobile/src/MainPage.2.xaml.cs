@@ -1,0 +1,29 @@
+using System.ComponentModel;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
+using Mausam.Mobile.API;
+using Mausam.Mobile.Helpers;
+using Mausam.Mobile.Models;
+using Mausam.Mobile.ViewModels;
+using Mausam.Mobile.Views;
+namespace Mausam.Mobile
+{
+    // Learn more about making custom code visible in the Xamarin.Forms previewer
+    // by visiting https://aka.ms/xamarinforms-previewer
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [DesignTimeVisible(false)]
+    public partial class MainPage : BasePage
+    {
+        /// <summary>
+        /// Compiled XAML means markup errors surface at build time rather than on first page load.
+        /// </summary>
+        public MainPage()
+        {
+            // InitializeComponent builds the elements declared in the XAML, so anything touching
+            // named controls must come after this call.
+            InitializeComponent();
+        }
+    }
+}

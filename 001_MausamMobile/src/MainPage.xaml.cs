@@ -1,0 +1,65 @@
+using System;
+using System.ComponentModel;
+using Mausam.Mobile.GlobalHelpers;
+using Mausam.Mobile.ViewModels;
+using Mausam.Mobile.Views;
+using Xamarin.Forms;
+
+namespace Mausam.Mobile
+{
+    [DesignTimeVisible(false)]
+    public partial class MainPage : BasePage
+    {
+        MainPageViewModel viewModel;
+
+        public MainPage()
+        {
+            try
+            {
+                InitializeComponent();
+                // The view model comes from the BindingContext that InitializeComponent sets. If
+                // none is set or it has another type, this stays null, and the null-conditional
+                // calls in OnAppearing and OnDisappearing skip it.
+                viewModel = BindingContext as MainPageViewModel;
+            }
+            catch (Exception ex)
+            {
+                // A failure while building the page is logged here, not thrown, so the page is
+                // still created.
+                ex.Write();
+            }
+        }
+
+        protected override void OnAppearing()
+        {
+            viewModel?.OnViewAppearing();
+            base.OnAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            viewModel?.OnViewDisAppearing();
+            base.OnDisappearing();
+        }
+
+
+        /// <summary>
+        /// Tapping, a second tap target or scrolling all close the same tooltip through the view
+        /// model.
+        /// </summary>
+        void TapGestureRecognizer_Tapped(object sender, System.EventArgs e)
+        {
+            viewModel.OnDismissToolTip(toolTip);
+        }
+
+        void TapGestureRecognizer_Tapped_2(object sender, System.EventArgs e)
+        {
+            viewModel.OnDismissToolTip(toolTip);
+        }
+
+        void ScrollView_Scrolled(object sender, ScrolledEventArgs e)
+        {
+            viewModel.OnDismissToolTip(toolTip);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace Mausam.Mobile.Models
+{
+    public class WeatherAppVersionModel : BaseModel
+    {
+        /// <summary>
+        /// The phone parameters fill the IPhone properties; all values are nullable as the server
+        /// may omit them.
+        /// </summary>
+        public WeatherAppVersionModel(int? id, string androidReleaseVersion, DateTime? androidReleaseDate, string phoneReleaseVersion, DateTime? phoneReleaseDate, bool? isForceUpdate)
+        {
+            Id = id;
+            AndroidReleaseVersion = androidReleaseVersion;
+            AndroidReleaseDate = androidReleaseDate;
+            IPhoneReleaseVersion = phoneReleaseVersion;
+            IPhoneReleaseDate = phoneReleaseDate;
+            IsForceUpdate = isForceUpdate;
+        }
+
+        public int? Id { get; set; }
+        public string AndroidReleaseVersion { get; set; }
+        public DateTime? AndroidReleaseDate { get; set; }
+        public string IPhoneReleaseVersion { get; set; }
+        public DateTime? IPhoneReleaseDate { get; set; }
+        public bool? IsForceUpdate { get; set; }
+    }
+}
