@@ -1,5 +1,3 @@
-using AiForms.Layouts;
-using FFImageLoading.Forms;
 using IO.Swagger.Api;
 using IO.Swagger.Client;
 using IO.Swagger.Model;
@@ -8,14 +6,19 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Mausam.Mobile.Dependencies;
 using Mausam.Mobile.GlobalHelpers;
+using Mausam.Mobile.Services;
+using Mausam.Mobile.Services.Database;
 using Mausam.Mobile.TranslateLanguage;
 using Mausam.Mobile.Translations;
 using Mausam.Mobile.ViewModels;
 using Mausam.Mobile.Views;
+using Mausam.Mobile.Views.CycloneIntegration;
+using Mausam.Mobile.Views.Shared;
 using Plugin.LocalNotification;
 using Plugin.Multilingual;
 using Prism;
 using Prism.Ioc;
+using Prism.Plugin.Popups;
 using Prism.Unity;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -60,6 +63,28 @@ namespace Mausam.Mobile
 
 
         /// <summary>
+        /// Registers the pages that code navigates to by name, the services and the popup
+        /// navigation.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterPopupNavigationService();
+            containerRegistry.RegisterForNavigation<NavigationPage>(GlobalConstants.NavigationRoot);
+            containerRegistry.RegisterForNavigation<MasterPage>(GlobalConstants.NavigationMasterPage);
+            containerRegistry.RegisterForNavigation<MainPage>(GlobalConstants.NavigationMainPage);
+            containerRegistry.RegisterForNavigation<DailyWeatherPopupPage>(GlobalConstants.NavigationDailyWeatherPopupPage);
+            containerRegistry.RegisterForNavigation<RadarDeatilsPopupPage>(GlobalConstants.NavigationRadarDetailsPopupPage);
+            containerRegistry.RegisterForNavigation<SearchLocationPopupPage>(GlobalConstants.SearchLocationPopupPage);
+            containerRegistry.RegisterForNavigation<CycloneWebViewPage>(GlobalConstants.NavigationCycloneWebViewPage);
+            containerRegistry.RegisterForNavigation<CycloneInformationPage>(GlobalConstants.NavigationCycloneInformationPage);
+
+            containerRegistry.Register<IMausamServices, MausamServices>();
+            containerRegistry.Register<ILocationServices, LocationServices>();
+            containerRegistry.Register<ICycloneServices, CycloneServices>();
+            containerRegistry.Register(typeof(IDBService<>), typeof(DBServices<>));
+        }
+
+        /// <summary>
         /// Performs the operations required after the application 
         /// is initialized.
         /// </summary>
@@ -70,7 +95,7 @@ namespace Mausam.Mobile
                 // Request timeout for the generated API client, in milliseconds: 150000 ms is 150
                 // seconds.
                 Configuration.Default.Timeout = 150000;
-                Configuration.Default.BasePath = "https://weather-api.example:8444";
+                Configuration.Default.BasePath = GlobalConstants.CurrentBuildURL;
                 InitializeComponent();
                 UnityContainer = Container;
                 Navigation = NavigationService;

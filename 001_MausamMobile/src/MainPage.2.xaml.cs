@@ -3,8 +3,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using Mausam.Mobile.API;
-using Mausam.Mobile.Helpers;
 using Mausam.Mobile.Models;
 using Mausam.Mobile.ViewModels;
 using Mausam.Mobile.Views;
@@ -16,14 +14,5 @@ namespace Mausam.Mobile
     [DesignTimeVisible(false)]
     public partial class MainPage : BasePage
     {
-        /// <summary>
-        /// Compiled XAML means markup errors surface at build time rather than on first page load.
-        /// </summary>
-        public MainPage()
-        {
-            // InitializeComponent builds the elements declared in the XAML, so anything touching
-            // named controls must come after this call.
-            InitializeComponent();
-        }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
-using Mausam.Mobile.AppConstants;
 using Mausam.Mobile.GlobalHelpers;
 using Mausam.Mobile.Models;
+using Mausam.Mobile.Services;
 using Mausam.Mobile.TranslateLanguage;
 using Mausam.Mobile.ViewModels;
 using Mausam.Mobile.Views;
@@ -13,7 +13,6 @@ using Prism.Events;
 using Prism.Navigation;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using Mausam.Mobile.Interface;
 using Prism.Services;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Animations;
@@ -23,7 +22,6 @@ using Xamarin.Forms.PlatformConfiguration;
 
 namespace Mausam.Mobile
 {
-    [DesignTimeVisible(false)]
     public partial class MainPage : BasePage
     {
        
@@ -32,6 +30,8 @@ IEventAggregator eventAggregator, IAnalyticsService analyticsService)
             : base(pageDialogService, eventAggregator, analyticsService)
         {
             InitializeComponent();
+            viewModel = BindingContext as MainPageViewModel;
+            SetItemTemplates();
         }
 
         /// <summary>

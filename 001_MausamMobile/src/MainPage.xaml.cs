@@ -1,13 +1,13 @@
 using System;
 using System.ComponentModel;
 using Mausam.Mobile.GlobalHelpers;
+using Mausam.Mobile.Models;
 using Mausam.Mobile.ViewModels;
 using Mausam.Mobile.Views;
 using Xamarin.Forms;
 
 namespace Mausam.Mobile
 {
-    [DesignTimeVisible(false)]
     public partial class MainPage : BasePage
     {
         MainPageViewModel viewModel;
@@ -21,6 +21,7 @@ namespace Mausam.Mobile
                 // none is set or it has another type, this stays null, and the null-conditional
                 // calls in OnAppearing and OnDisappearing skip it.
                 viewModel = BindingContext as MainPageViewModel;
+                SetItemTemplates();
             }
             catch (Exception ex)
             {
@@ -28,6 +29,21 @@ namespace Mausam.Mobile
                 // still created.
                 ex.Write();
             }
+        }
+
+        /// <summary>
+        /// Gives the forecast and radar lists their code-built rows; a forecast row shows only
+        /// while its IsWeatherVisible is true (More/Less).
+        /// </summary>
+        private void SetItemTemplates()
+        {
+            BindableLayout.SetItemTemplate(forecastList, new DataTemplate(() =>
+            {
+                var row = CreateForecastItemView();
+                row.SetBinding(IsVisibleProperty, nameof(WeatherForecastModel.IsWeatherVisible));
+                return row;
+            }));
+            BindableLayout.SetItemTemplate(radarList, new DataTemplate(LoadDataTemplate));
         }
 
         protected override void OnAppearing()

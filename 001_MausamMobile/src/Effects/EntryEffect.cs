@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using static Mausam.Mobile.GlobalHelpers.GlobalEnums;
+using static Mausam.Mobile.GlobalHelpers.EnumHelpers;
 
 namespace Mausam.Mobile.Effects
 {

@@ -12,7 +12,7 @@ namespace Mausam.Mobile.GlobalHelpers
         /// The caller's file, member and line are filled in by the compiler, so call sites pass
         /// only the exception. customMessage is not sent to the crash service.
         /// </summary>
-        public static void Write(Exception ex, [CallerFilePath] string filePath = "",
+        public static void Write(this Exception ex, [CallerFilePath] string filePath = "",
             [CallerMemberName] string methodName = "",
                 [CallerLineNumber] int lineNumber = 0, string customMessage = "")
         {

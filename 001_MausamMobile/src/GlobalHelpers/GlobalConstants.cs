@@ -35,7 +35,10 @@ namespace Mausam.Mobile.GlobalHelpers
         /// </summary>
         public const EnumHelpers.BuildTpes CurrentBuildFor = EnumHelpers.BuildTpes.Production;
 
-        public const string CurrentBuildURL = "https://weather-api.example:8444";
+        /// <summary>
+        /// The MAUSAM_API_URL environment variable when set, else the production literal.
+        /// </summary>
+        public static string CurrentBuildURL => System.Environment.GetEnvironmentVariable("MAUSAM_API_URL") ?? "https://weather-api.example:8444";
         /// <summary>
         /// This value has no unit stated here; check where it is consumed before changing it.
         /// </summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using Mausam.Mobile.Models;
 using Mausam.Mobile.Services.Database;
 using Xamarin.Essentials;
-using static Mausam.Mobile.GlobalHelpers.GlobalEnums;
+using static Mausam.Mobile.GlobalHelpers.EnumHelpers;
 
 namespace Mausam.Mobile.GlobalHelpers
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Mausam.Mobile.GlobalHelpers;
 using Mausam.Mobile.Models;
 using Mausam.Mobile.Services.Shared;
-using Mausam.Mobile.View_Models;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
 using Plugin.Connectivity;
@@ -69,11 +68,11 @@ namespace Mausam.Mobile.Services
                         // entries a later copy takes the earlier copy's index.
                         if ((weatherInformationViewModel.ForeCastWeather.IndexOf(tempForCastWeatherModel) <= 1))
                         {
-                            weatherForecastModelList.Add(new WeatherForecastModel(tempForCastWeatherModel, isToogle: true));
+                            weatherForecastModelList.Add(new WeatherForecastModel(tempForCastWeatherModel, isvisible: true));
                         }
                         else
                         {
-                            weatherForecastModelList.Add(new WeatherForecastModel(tempForCastWeatherModel, isToogle: false));
+                            weatherForecastModelList.Add(new WeatherForecastModel(tempForCastWeatherModel, isvisible: false));
                         }
                     }
 
@@ -82,11 +81,11 @@ namespace Mausam.Mobile.Services
                         // Same rule as forecasts: the first two district warnings start expanded.
                         if ((weatherInformationViewModel.DistrictWarnings.IndexOf(tempDistrictWarnings) <= 1))
                         {
-                            districtWarningModelList.Add(new DistrictWarningModel(tempDistrictWarnings, isToogle: true));
+                            districtWarningModelList.Add(new DistrictWarningModel(tempDistrictWarnings, visible: true));
                         }
                         else
                         {
-                            districtWarningModelList.Add(new DistrictWarningModel(tempDistrictWarnings, isToogle: false));
+                            districtWarningModelList.Add(new DistrictWarningModel(tempDistrictWarnings, visible: false));
                         }
                     }
 

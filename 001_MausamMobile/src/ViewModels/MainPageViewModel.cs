@@ -767,9 +767,9 @@ namespace Mausam.Mobile.ViewModels
             // The service is always called with the raw strings, even when they did not parse.
             var result = await _mausamServices.CurrentLocationData(latitude, longitude);
 
-            // result.Result is read here before IsSuccess is checked, so a failed call with a null
-            // Result throws on this path.
-            if(nearestlocation && App.MausamMasterPage != null)
+            // The menu's nearest-location entry follows only a successful answer: a failed call
+            // (offline, server error) has no Result.
+            if(nearestlocation && result.IsSuccess && App.MausamMasterPage != null)
             {
                 var _viewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
                 if(_viewModel!=null)
@@ -1490,6 +1490,7 @@ namespace Mausam.Mobile.ViewModels
         /// <returns></returns>
         public async Task UpdateWidget(string value)
         {
+            await DependencyService.Get<IUpdateWidget>().UpdateData(value);
         }
 
         private async Task CheckIn()

@@ -1,10 +1,8 @@
-using Mausam.Mobile.Views.Manage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Mausam.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MasterPage : MasterDetailPage
     {
         /// <summary>
@@ -13,6 +11,10 @@ namespace Mausam.Mobile.Views
         public MasterPage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(favouriteLocationsList, CreateFavouriteLocationTemplate());
+            warningsList.ItemTemplate = new DataTemplate(CreateWarningListCell);
+            // The main page's view model reaches the menu through this reference.
+            App.MausamMasterPage = this;
         }
     }
 }

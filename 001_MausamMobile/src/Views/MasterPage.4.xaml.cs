@@ -1,7 +1,6 @@
 using Mausam.Mobile.Converters;
 using Mausam.Mobile.Services;
 using Mausam.Mobile.ViewModels;
-using Mausam.Mobile.Views.Popups;
 using Prism.Events;
 using Prism.Navigation;
 using System;
@@ -142,17 +141,6 @@ namespace Mausam.Mobile.Views
             cellGrid.Children.Add(cardFrame);
 
             return new ViewCell { View = cellGrid };
-        }
-
-        /// <summary>
-        /// Looks in this page's resources first and falls back to the application's. If the key is
-        /// in neither, the application indexer throws instead of returning null.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
         }
     }
 }

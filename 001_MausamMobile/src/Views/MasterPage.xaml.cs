@@ -1,4 +1,3 @@
-using Mausam.Mobile.Core.Interfaces.ViewModels;
 using Mausam.Mobile.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using Mausam.Mobile.GlobalHelpers;
-using Mausam.Mobile.GlobalHelpers.EnumHelpers;
+using static Mausam.Mobile.GlobalHelpers.EnumHelpers;
 using Mausam.Mobile.Models;
 using Mausam.Mobile.Translations;
 using Newtonsoft.Json;

@@ -13,7 +13,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-[XamlFilePath("Views/Shared/SearchLocationPopupPage.xaml")]
 public partial class SearchLocationPopupPage : PopupPage
 {
     /// <summary>

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace Mausam.Mobile.Services.Database
+{
+    /// <summary>
+    /// A SQLite table of T.
+    /// </summary>
+    public interface IDBService<T> where T : class, new()
+    {
+        int Count();
+        List<T> Get();
+        List<T> Get<TValue>(Expression<Func<T, bool>> predicate = null, Expression<Func<T, TValue>> orderBy = null);
+        T Get(string id);
+        T Get(Expression<Func<T, bool>> predicate);
+        int Insert(T entity);
+        int InsertOrReplace(T entity);
+        int InsertOrReplaceAll(List<T> entity);
+        int InsertAll(List<T> entity);
+        int Update(T entity);
+        int UpdateAll(List<T> entity);
+        int Delete(T entity);
+        int DeleteAll();
+    }
+}
