@@ -5,9 +5,9 @@ namespace Mausam.Mobile.Droid
         public const string ProductionURL = "https://forecast.example:8444";
         public const string DevelopeURL = "http://203.0.113.42:84";
         /// <summary>
-        /// Base for API calls; it is ProductionURL followed by "/api/".
+        /// Base for API calls; it is ProductionURL (or the MAUSAM_API_URL setting) followed by "/api/".
         /// </summary>
-        public static string BaseUrl = "https://forecast.example:8444/api/";
+        public static string BaseUrl = System.Environment.GetEnvironmentVariable("MAUSAM_API_URL") is string url ? url + "/api/" : "https://forecast.example:8444/api/";
         public static string HindiLanguageShortCode = "hi-IN";
         public static string EnglishLanguageShortCode = "en-IN";
         /// <summary>

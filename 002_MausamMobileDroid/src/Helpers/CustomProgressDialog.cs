@@ -1,5 +1,4 @@
 using Android.App;
-using Mausam.Mobile.Droid.Views;
 using Mausam.Mobile.GlobalHelpers;
 
 
@@ -10,7 +9,7 @@ namespace Mausam.Mobile.Droid.Helpers
         private Dialog dialog;
         public CustomProgressDialog()
         {
-
+            dialog = new Dialog(MainActivity.Instance);
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System.Collections.ObjectModel;
+using IO.Swagger.Model;
+using Mausam.Mobile.Models;
 
 namespace Mausam.Mobile.Droid.Models
 {

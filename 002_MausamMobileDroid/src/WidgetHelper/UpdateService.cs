@@ -16,8 +16,7 @@ using Mausam.Mobile.Droid.Models;
 using Mausam.Mobile.Droid.Renderers;
 using Mausam.Mobile.Droid.Services;
 using Mausam.Mobile.Droid.Translations;
-using Mausam.Mobile.Droid.View.WarningScreen;
-using Mausam.Mobile.Dtos;
+using IO.Swagger.Model;
 using Mausam.Mobile.Models;
 using SQLite;
 using Xamarin.Essentials;
@@ -154,8 +153,8 @@ namespace Mausam.Mobile.Droid.WidgetHelper
             {
                 DBFilePath dBFilePath = new DBFilePath();
                 SQLiteConnection _sqldb = new SQLiteConnection(dBFilePath.GetDBFilePath(AndroidConstants.DbName));
-                // Reads the single saved location stored under key 0.
-                var location = _sqldb.Get<LocationsData>(0);
+                // Reads the single saved location stored under key 0 (null when none is saved).
+                var location = _sqldb.Find<LocationsData>(0);
                 if (location != null)
                 {
                     if (location.Language == null)

@@ -1,0 +1,20 @@
+// Stand-in for Android.OS.Build: the phone's Android version.
+namespace Android.OS
+{
+    public static class Build
+    {
+        public static class VERSION
+        {
+            /// <summary>
+            /// The phone's API level: Android 11 unless a test sets another.
+            /// </summary>
+            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.R;
+        }
+    }
+
+    public enum BuildVersionCodes
+    {
+        O = 26,
+        R = 30
+    }
+}

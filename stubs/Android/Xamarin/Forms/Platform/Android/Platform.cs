@@ -1,0 +1,153 @@
+// Stand-in for Xamarin.Forms.Platform.Android.Platform: puts the application's pages on the
+// (headless) screen, gives every element a renderer and answers alerts.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Xamarin.Forms.Internals;
+using AViewGroup = Android.Views.ViewGroup;
+using Context = Android.Content.Context;
+using Looper = Android.OS.Looper;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public static class Platform
+    {
+        private static readonly ConditionalWeakTable<VisualElement, IVisualElementRenderer> s_renderers = new ConditionalWeakTable<VisualElement, IVisualElementRenderer>();
+        private static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> s_items = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        private static readonly object s_alerts = new object();
+        private static bool s_started;
+        private static AViewGroup s_screen;
+
+        /// <summary>
+        /// How the user answers an alert: true taps the accept button. Default: accept.
+        /// </summary>
+        public static Func<AlertArguments, bool> AlertAnswer { get; set; } = alert => true;
+
+        /// <summary>
+        /// Pages on screen outside the application's own tree (the launcher hands over the popup
+        /// stack), rendered like its pages.
+        /// </summary>
+        public static Func<IEnumerable<Page>> ExtraPages { get; set; }
+
+        public static IVisualElementRenderer GetRenderer(VisualElement element)
+        {
+            return s_renderers.TryGetValue(element, out IVisualElementRenderer renderer) ? renderer : null;
+        }
+
+        /// <summary>
+        /// Makes the element's renderer: the one registered for its type (or a base type), else a
+        /// plain one. The element gets its effects attached and becomes platform-enabled.
+        /// </summary>
+        public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
+        {
+            Type type = Registrar.Registered.GetHandlerType(element.GetType());
+            IVisualElementRenderer renderer = type != null && typeof(IVisualElementRenderer).IsAssignableFrom(type)
+                ? (IVisualElementRenderer)Activator.CreateInstance(type, context)
+                : new DefaultRenderer(context);
+            s_renderers.AddOrUpdate(element, renderer);
+            renderer.SetElement(element);
+            element.IsPlatformEnabled = true;
+            return renderer;
+        }
+
+        internal static void Init()
+        {
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(s_alerts, Page.AlertSignalName);
+            MessagingCenter.Subscribe<Page, AlertArguments>(s_alerts, Page.AlertSignalName, (page, alert) =>
+            {
+                bool accept = alert.Accept != null && AlertAnswer(alert);
+                Console.WriteLine($"[Alert] {alert.Title}: {alert.Message} [{alert.Accept}] [{alert.Cancel}] -> {(accept ? alert.Accept : alert.Cancel)}");
+                Looper.MainLooper.Post(() => alert.SetResult(accept));
+            });
+            if (!s_started)
+            {
+                s_started = true;
+                Looper.MainLooper.Idle += Render;
+            }
+        }
+
+        internal static void Show(Context activity)
+        {
+            s_screen = new AViewGroup(activity);
+        }
+
+        /// <summary>
+        /// The screen's frame: renders whatever the application shows now (main page, modal pages,
+        /// extra pages) that has no renderer yet.
+        /// </summary>
+        private static void Render()
+        {
+            Application application = Application.Current;
+            if (application?.MainPage == null || s_screen == null)
+            {
+                return;
+            }
+            var roots = new List<Page> { application.MainPage };
+            roots.AddRange(application.MainPage.Navigation.ModalStack);
+            roots.AddRange(ExtraPages?.Invoke() ?? Enumerable.Empty<Page>());
+            foreach (Page root in roots)
+            {
+                Render(root, s_screen);
+            }
+        }
+
+        private static void Render(Element element, AViewGroup parent)
+        {
+            if (element is VisualElement visual)
+            {
+                IVisualElementRenderer renderer = GetRenderer(visual) ?? CreateRendererWithContext(visual, parent.Context);
+                parent.AddView(renderer.View);
+                parent = (AViewGroup)renderer.View;
+            }
+            var children = new List<Element>(((IElementController)element).LogicalChildren);
+            if (element is ListView list)
+            {
+                ITemplatedItemsList<Cell> cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                for (int i = 0; i < cells.Count; i++)
+                {
+                    children.Add(cells[i]);
+                }
+            }
+            else if (element is ViewCell cell && cell.View != null && !children.Contains(cell.View))
+            {
+                children.Add(cell.View);
+            }
+            else if (element is ItemsView items)
+            {
+                RealiseItems(items);
+                children = new List<Element>(((IElementController)element).LogicalChildren);
+            }
+            foreach (Element child in children)
+            {
+                Render(child, parent);
+            }
+        }
+
+        /// <summary>
+        /// Makes a view from the item template for each item of a CollectionView or CarouselView
+        /// and drops the views of items that left.
+        /// </summary>
+        private static void RealiseItems(ItemsView items)
+        {
+            Dictionary<object, View> views = s_items.GetOrCreateValue(items);
+            var source = (items.ItemsSource ?? Array.Empty<object>()).Cast<object>().ToList();
+            foreach (object gone in views.Keys.Where(item => !source.Contains(item)).ToList())
+            {
+                items.RemoveLogicalChild(views[gone]);
+                views.Remove(gone);
+            }
+            DataTemplate template = items.ItemTemplate;
+            foreach (object item in source.Where(item => item != null && !views.ContainsKey(item)))
+            {
+                DataTemplate chosen = template is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : template;
+                if (chosen?.CreateContent() is View view)
+                {
+                    view.BindingContext = item;
+                    items.AddLogicalChild(view);
+                    views[item] = view;
+                }
+            }
+        }
+    }
+}
