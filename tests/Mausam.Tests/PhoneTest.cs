@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using AndroidLauncher;
+using Microsoft.AspNetCore.Builder;
+using Xamarin.Essentials;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Mausam.Tests
+{
+    /// <summary>
+    /// Each test gets the server stand-in on a free loopback port, a fresh home folder (the app's
+    /// SQLite file lives there) and a phone in the state the test sets; Boot starts the app as the
+    /// launcher does.
+    /// </summary>
+    public abstract class PhoneTest : IAsyncLifetime
+    {
+        protected const string Delhi = "28.6,77.2";
+        protected const string Mumbai = "19.1,72.9";
+
+        /// <summary>
+        /// The app's static fields as a new process has them, taken before the first start.
+        /// </summary>
+        private static readonly Dictionary<FieldInfo, object> s_initialState = typeof(Mausam.Mobile.App).Assembly.GetTypes()
+            .Concat(typeof(Mausam.Mobile.Droid.MainActivity).Assembly.GetTypes())
+            .Where(type => !type.ContainsGenericParameters)
+            .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(field => !field.IsLiteral && !field.IsInitOnly)
+            .ToDictionary(field => field, field => field.GetValue(null));
+
+        private readonly string _home = Path.Combine(Path.GetTempPath(), "mausam-test-" + Guid.NewGuid().ToString("N"));
+
+        protected WebApplication Server { get; private set; }
+
+        public async Task InitializeAsync()
+        {
+            Directory.CreateDirectory(_home);
+            Environment.SetEnvironmentVariable("HOME", _home);
+            Server = await MausamServer.Program.StartAsync("http://127.0.0.1:0");
+            Environment.SetEnvironmentVariable("MAUSAM_API_URL", Server.Urls.First());
+            DeviceState.Location = ParseLocation(Mumbai);
+            DeviceState.LocationEnabled = true;
+            DeviceState.Online = true;
+            DeviceState.PermissionsDenied = false;
+            DeviceState.AndroidId = "test-device";
+            DeviceState.Shown.Clear();
+            Android.Gms.Location.LocationServices.AcceptSettingsDialog = true;
+            Xamarin.Forms.Platform.Android.Platform.AlertAnswer = alert => true;
+            EndApp();
+        }
+
+        /// <summary>
+        /// The phone ends the app's process: its activities and popups go, and the app's own static
+        /// state starts over as in a new process.
+        /// </summary>
+        protected static void EndApp()
+        {
+            foreach (Android.App.Activity activity in Android.App.Application.Activities.ToList())
+            {
+                activity.Finish();
+            }
+            var popups = Rg.Plugins.Popup.Services.PopupNavigation.Instance;
+            popups.PopAllAsync().Wait();
+            foreach (KeyValuePair<FieldInfo, object> field in s_initialState)
+            {
+                field.Key.SetValue(null, field.Value);
+            }
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
+        public async Task DisposeAsync()
+        {
+            await Server.DisposeAsync();
+            Directory.Delete(_home, true);
+        }
+
+        protected static Location ParseLocation(string latLon)
+        {
+            string[] parts = latLon.Split(',');
+            return new Location(double.Parse(parts[0]), double.Parse(parts[1]));
+        }
+
+        protected static void Boot()
+        {
+            Phone.Boot();
+        }
+    }
+}

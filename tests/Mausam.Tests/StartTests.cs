@@ -1,0 +1,26 @@
+using AndroidLauncher;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace Mausam.Tests
+{
+    public class StartTests : PhoneTest
+    {
+        [Fact]
+        public void StartShowsTheWeatherOfTheNearestStation()
+        {
+            DeviceState.Location = ParseLocation(Delhi);
+            Boot();
+            string screen = Phone.Screen();
+            Assert.Contains("New Delhi", screen);
+        }
+
+        [Fact]
+        public void OfflineShowsTheOfflineView()
+        {
+            DeviceState.Online = false;
+            Boot();
+            Assert.True(Phone.MainViewModel.OfflineVisibility);
+        }
+    }
+}
