@@ -18,7 +18,7 @@ namespace Mausam.Tests
     /// SQLite file lives there) and a phone in the state the test sets; Boot starts the app as the
     /// launcher does.
     /// </summary>
-    public abstract class PhoneTest : IAsyncLifetime
+    public abstract partial class PhoneTest : IAsyncLifetime
     {
         protected const string Delhi = "28.6,77.2";
         protected const string Mumbai = "19.1,72.9";
