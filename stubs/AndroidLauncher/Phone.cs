@@ -10,7 +10,6 @@ using Mausam.Mobile.ViewModels;
 using Mausam.Mobile.Views.Popup;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 
 namespace AndroidLauncher
@@ -128,20 +127,7 @@ namespace AndroidLauncher
             {
                 text.AppendLine("  " + shown.Trim());
             }
-            var children = new List<Element>(((IElementController)element).LogicalChildren);
-            if (element is ListView list)
-            {
-                ITemplatedItemsList<Cell> cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-                for (int i = 0; i < cells.Count; i++)
-                {
-                    children.Add(cells[i]);
-                }
-            }
-            else if (element is ViewCell cell && cell.View != null && !children.Contains(cell.View))
-            {
-                children.Add(cell.View);
-            }
-            foreach (Element child in children)
+            foreach (Element child in Platform.Children(element))
             {
                 Texts(child, text);
             }

@@ -100,6 +100,22 @@ namespace Xamarin.Forms.Platform.Android
                 parent.AddView(renderer.View);
                 parent = (AViewGroup)renderer.View;
             }
+            if (element is ItemsView items)
+            {
+                RealiseItems(items);
+            }
+            foreach (Element child in Children(element))
+            {
+                Render(child, parent);
+            }
+        }
+
+        /// <summary>
+        /// What an element shows inside it: its logical children, a list's realised cells and a
+        /// view cell's view.
+        /// </summary>
+        public static List<Element> Children(Element element)
+        {
             var children = new List<Element>(((IElementController)element).LogicalChildren);
             if (element is ListView list)
             {
@@ -113,15 +129,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 children.Add(cell.View);
             }
-            else if (element is ItemsView items)
-            {
-                RealiseItems(items);
-                children = new List<Element>(((IElementController)element).LogicalChildren);
-            }
-            foreach (Element child in children)
-            {
-                Render(child, parent);
-            }
+            return children;
         }
 
         /// <summary>
