@@ -24,6 +24,15 @@ namespace MausamServer
             }
         }
 
+        /// <summary>True once the device was added or sent a token.</summary>
+        public bool Knows(string deviceId)
+        {
+            lock (_lock)
+            {
+                return _devices.ContainsKey(deviceId);
+            }
+        }
+
         public void SetToken(string deviceId, string token)
         {
             lock (_lock)

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using AndroidLauncher;
@@ -24,6 +26,12 @@ namespace Mausam.Tests
         protected const string Mumbai = "19.1,72.9";
 
         /// <summary>
+        /// The server's address, on a loopback port free when the tests start; the app reads it
+        /// from MAUSAM_API_URL.
+        /// </summary>
+        private static readonly string s_serverUrl = ServerUrl();
+
+        /// <summary>
         /// The app's static fields as a new process has them, taken before the first start.
         /// </summary>
         private static readonly Dictionary<FieldInfo, object> s_initialState = typeof(Mausam.Mobile.App).Assembly.GetTypes()
@@ -41,8 +49,7 @@ namespace Mausam.Tests
         {
             Directory.CreateDirectory(_home);
             Environment.SetEnvironmentVariable("HOME", _home);
-            Server = await MausamServer.Program.StartAsync("http://127.0.0.1:0");
-            Environment.SetEnvironmentVariable("MAUSAM_API_URL", Server.Urls.First());
+            Server = await MausamServer.Program.StartAsync(s_serverUrl);
             DeviceState.Location = ParseLocation(Mumbai);
             DeviceState.LocationEnabled = true;
             DeviceState.Online = true;
@@ -78,6 +85,16 @@ namespace Mausam.Tests
         {
             await Server.DisposeAsync();
             Directory.Delete(_home, true);
+        }
+
+        private static string ServerUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Environment.SetEnvironmentVariable("MAUSAM_API_URL", url);
+            return url;
         }
 
         protected static Location ParseLocation(string latLon)

@@ -12,7 +12,7 @@ namespace Android.OS
         /// </summary>
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {
-            string home = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+            string home = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
             return new Java.IO.File(Directory.CreateDirectory(Path.Combine(home, type)).FullName);
         }
     }

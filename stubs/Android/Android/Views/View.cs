@@ -1,5 +1,6 @@
 // Stand-in for Android.Views.View and ViewGroup: the native views a renderer hands to effects.
 using System;
+using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics.Drawables;
 
@@ -75,12 +76,28 @@ namespace Android.Views
 
     public class ViewGroup : View, IViewParent
     {
+        private readonly List<View> _children = new List<View>();
+
         public ViewGroup(Context context) : base(context)
         {
         }
 
+        public int ChildCount
+        {
+            get { return _children.Count; }
+        }
+
+        public View GetChildAt(int index)
+        {
+            return _children[index];
+        }
+
         public void AddView(View child)
         {
+            if (!_children.Contains(child))
+            {
+                _children.Add(child);
+            }
             child.SetParent(this);
         }
 

@@ -18,6 +18,7 @@ namespace Xamarin.Forms.Platform.Android
         private static readonly object s_alerts = new object();
         private static bool s_started;
         private static AViewGroup s_screen;
+        private static List<Page> s_shown = new List<Page>();
 
         /// <summary>
         /// How the user answers an alert: true taps the accept button. Default: accept.
@@ -70,6 +71,12 @@ namespace Xamarin.Forms.Platform.Android
         internal static void Show(Context activity)
         {
             s_screen = new AViewGroup(activity);
+            // The pages of the screen this one replaces leave it.
+            foreach (Page gone in s_shown)
+            {
+                gone.SendDisappearing();
+            }
+            s_shown = new List<Page>();
         }
 
         /// <summary>
@@ -90,6 +97,30 @@ namespace Xamarin.Forms.Platform.Android
             {
                 Render(root, s_screen);
             }
+            // As page renderers attach to and detach from the window: the pages the top modal page
+            // (or the main page) shows get Appearing when they come on screen, Disappearing when
+            // they leave it.
+            List<Page> shown = PagesShown(application.MainPage.Navigation.ModalStack.LastOrDefault() ?? application.MainPage).ToList();
+            foreach (Page gone in s_shown.Except(shown))
+            {
+                gone.SendDisappearing();
+            }
+            foreach (Page page in shown.Except(s_shown))
+            {
+                page.SendAppearing();
+            }
+            s_shown = shown;
+        }
+
+        /// <summary>
+        /// The page and the pages it shows: a master-detail page's master and detail, a
+        /// navigation page's current page.
+        /// </summary>
+        private static IEnumerable<Page> PagesShown(Page page)
+        {
+            var inner = page is MasterDetailPage masterDetail ? new[] { masterDetail.Master, masterDetail.Detail }
+                : page is NavigationPage navigation ? new[] { navigation.CurrentPage } : new Page[0];
+            return new[] { page }.Concat(inner.Where(p => p != null).SelectMany(PagesShown));
         }
 
         private static void Render(Element element, AViewGroup parent)

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading.Tasks;
+using IO.Swagger.Model;
+using Mausam.Mobile.Converters;
+using Mausam.Mobile.Models;
+using Mausam.Mobile.Services;
+using Xamarin.Essentials;
+using Xunit;
+using static Mausam.Mobile.GlobalHelpers.EnumHelpers;
+
+namespace Mausam.Tests
+{
+    /// <summary>
+    /// The rules the jobs rest on: the image mappings, the display model's labels, the service
+    /// error paths and the server stand-in's station and favourites rules.
+    /// </summary>
+    public class RulesTests : PhoneTest
+    {
+        private static StateWeatherDataModel Codes(int? weather, int? cloud, bool aws = false)
+        {
+            return new StateWeatherDataModel { Weather = weather, Nebulosity = cloud, IsAWSStation = aws };
+        }
+
+        [Fact]
+        public void BackgroundImageFollowsWeatherAndCloudCodes()
+        {
+            var converter = new BackgroundImageConverter();
+            (int?, int?, string)[] cases =
+            {
+                (2, 0, "sunnyHot"), (0, 1, "sunnywithcloudy"), (2, 2, "sunnywithcloudy_2propostion"), (2, 3, "sunnywithcloudy_2propostion"),
+                (2, 4, "sunnywithcloudy_3propostion"), (2, 5, "sunnywithcloudy_4propostion"), (2, 8, "sunnywithcloudy_4propostion"),
+                (2, 9, ""), (2, -1, ""), (3, 0, "defaultImage"), (4, 0, "haze_6"), (33, 5, "dustwhirls_12"), (62, 5, "rain_16"),
+                (30, 5, "defaultImage"), (55, 5, "defaultImage"), (99, 5, "lightening_45"), (null, 0, "defaultImage"), (2, null, "defaultImage"),
+            };
+            foreach (var (weather, cloud, image) in cases)
+            {
+                Assert.Equal(image, converter.Convert(Codes(weather, cloud), typeof(string), null, null));
+            }
+            Assert.Equal("defaultImage", converter.Convert(Codes(2, 0, aws: true), typeof(string), null, null));
+            Assert.Equal("defaultImage", converter.Convert("sunny", typeof(string), null, null));
+        }
+
+        [Fact]
+        public void CurrentWeatherIconFollowsWeatherAndCloudCodes()
+        {
+            var converter = new CurrentWeatherImageConverter();
+            (int?, int?, string)[] cases =
+            {
+                (2, 0, "currentweather_NW0"), (2, 1, "currentweather_0"), (2, 3, "currentweather_01"), (2, 4, "currentweather_02"),
+                (2, 8, "currentweather_03"), (2, 9, ""), (3, 0, " "), (4, 0, "currentweather_4"), (31, 0, "currentweather_07"),
+                (44, 0, "currentweather_44"), (45, 0, "currentweather_28"), (81, 0, "currentweather_65"), (63, 0, " "),
+                (97, 0, "currentweather_27"), (98, 0, "currentweather_98"), (null, 0, " "), (2, null, " "),
+            };
+            foreach (var (weather, cloud, icon) in cases)
+            {
+                Assert.Equal(icon, converter.Convert(Codes(weather, cloud), typeof(string), null, null));
+            }
+            Assert.Equal(" ", converter.Convert(Codes(2, 0, aws: true), typeof(string), null, null));
+            Assert.Equal(" ", converter.Convert(null, typeof(string), null, null));
+        }
+
+        [Fact]
+        public void WeatherModelShowsUnitsOrNaAndEmptyDataLabels()
+        {
+            Boot();
+            StateWeatherDataModel Model(double? temp, int? humidity, string sunRise, string max, double? rainfall) => new StateWeatherDataModel(
+                new CurrentWeatherViewModel
+                {
+                    StationId = 1, IsAWSStation = false, WeatherDate = new DateTime(2024, 3, 5, 8, 30, 0), Temp = temp, Humidity = humidity,
+                    SunRise = sunRise, SunSet = "18:40", WindSpeed = "12",
+                },
+                null, null, null, new CityWeatherViewModel { StationId = 1, Max = max, Min = "26.2", Rainfall = rainfall },
+                null, "default.png", new Station { StationId = 7 });
+
+            var shown = Model(33.6, 60, "06:10", "39.8", 12.5);
+            Assert.Equal(("33.6°C", "60%", "06:10", "39.8°C", "12.5 mm"), (shown.WeatherDegress, shown.DropPercentage, shown.Sunrise, shown.MaximumTemp, shown.RainFall));
+            Assert.Equal(("12 ", "NA", "--", 7), (shown.WindSpeed, shown.WindDirectionMessage, shown.Moonrise, shown.StationId));
+
+            var missing = Model(0, null, "", "", null);
+            Assert.Equal(("NA", "NA", "--", "NA", "26.2°C", "NA"),
+                (missing.WeatherDegress, missing.DropPercentage, missing.Sunrise, missing.MaximumTemp, missing.MinimumTemp, missing.RainFall));
+
+            var none = new StateWeatherDataModel(null, null, null, null, null, null, "default.png", new Station { StationId = 7 });
+            Assert.False(none.CurrentWeather);
+            Assert.Equal("default.png", none.DefaultBackgroundImageURl);
+            Assert.Equal(("NA", "NA", "NA", "--", "--", "NA", "NA", "NA"), (none.WeatherDegress, none.DropPercentage, none.WindDirectionMessage,
+                none.Sunrise, none.Moonset, none.MaximumTemp, none.MinimumTemp, none.RainFall));
+        }
+
+        [Fact]
+        public async Task ServiceCallsReportOfflineServerErrorsAndFailures()
+        {
+            Boot();
+            var services = new MausamServices();
+
+            var ok = await services.CurrentLocationData("28.6", "77.2");
+            Assert.True(ok.IsSuccess);
+            Assert.Equal("New Delhi", ok.Result.WeatherState);
+
+            var refused = await services.CurrentLocationData("91", "77.2");
+            Assert.False(refused.IsSuccess);
+            Assert.Null(refused.Result);
+            Assert.StartsWith("Invalid coordinates", refused.ErrorMessage);
+
+            DeviceState.Online = false;
+            var offline = await services.CurrentLocationData("28.6", "77.2");
+            Assert.False(offline.IsSuccess);
+            Assert.Equal(ErrorCodes.NoNetwork, offline.ErrorCodes);
+            Assert.Equal("No network connection. Please try again later.", offline.ErrorMessage);
+
+            DeviceState.Online = true;
+            await Server.StopAsync();
+            var down = await services.GetAppVersionAsync("en-US");
+            Assert.False(down.IsSuccess);
+            Assert.Null(down.Result);
+            Assert.NotEqual(ErrorCodes.NoNetwork, down.ErrorCodes);
+            Assert.False(string.IsNullOrEmpty(down.ErrorMessage));
+        }
+
+        private async Task<JsonElement> RulesCall(HttpMethod method, string pathAndQuery)
+        {
+            using var http = new HttpClient();
+            using var response = await http.SendAsync(new HttpRequestMessage(method, Server.Urls.First() + "/api/" + pathAndQuery));
+            return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement.Clone();
+        }
+
+        [Fact]
+        public async Task ServerAnswersTheNearestStationAndRejectsBadCoordinates()
+        {
+            async Task<string> Nearest(string lon, string lat)
+            {
+                var answer = await RulesCall(HttpMethod.Get, $"Weather/GetWeatherInformation?longitude={lon}&latitude={lat}");
+                return answer.GetProperty("IsSuccessful").GetBoolean() ? answer.GetProperty("Data").GetProperty("Station").GetProperty("Station").GetString() : null;
+            }
+
+            Assert.Equal("Mumbai", await Nearest("72.9", "19.1"));
+            // Between New Delhi and Kolkata: nearer Kolkata in flat degrees, nearer New Delhi on the globe.
+            Assert.Equal("New Delhi", await Nearest("82.8", "25.6"));
+            Assert.NotNull(await Nearest("180", "-90"));
+            Assert.Null(await Nearest("77.2", "90.5"));
+            Assert.Null(await Nearest("181", "28.6"));
+            Assert.Null(await Nearest("abc", "28.6"));
+            Assert.Null(await Nearest("77.2", ""));
+        }
+
+        [Fact]
+        public async Task ServerKeepsEachFavouriteOnceAndSaysWhenNoneAreLeft()
+        {
+            async Task<bool> Call(HttpMethod method, string path, string stationId) =>
+                (await RulesCall(method, $"User/{path}?deviceId=phone-1&stationId={stationId}")).GetProperty("IsSuccessful").GetBoolean();
+
+            Assert.True(await Call(HttpMethod.Post, "AddInterestedLocation", "42182"));
+            Assert.True(await Call(HttpMethod.Post, "AddInterestedLocation", "42182"));
+            Assert.True(await Call(HttpMethod.Post, "AddInterestedLocation", "43003"));
+            Assert.False(await Call(HttpMethod.Post, "AddInterestedLocation", "99999"));
+            var listed = await RulesCall(HttpMethod.Get, "User/GetInterestedLocations?deviceId=phone-1");
+            Assert.Equal(new[] { 42182, 43003 }, listed.GetProperty("Data").EnumerateArray().Select(l => l.GetProperty("StationId").GetInt32()));
+
+            Assert.False(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "43279"));
+            Assert.True(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "42182"));
+            Assert.True(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "43003"));
+            Assert.False(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "43003"));
+
+            var none = await RulesCall(HttpMethod.Get, "User/GetInterestedLocations?deviceId=phone-1");
+            Assert.False(none.GetProperty("IsSuccessful").GetBoolean());
+            Assert.Equal("No Interested Location Found!", none.GetProperty("ErrorMessage").GetString());
+        }
+    }
+}
