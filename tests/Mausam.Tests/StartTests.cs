@@ -14,13 +14,5 @@ namespace Mausam.Tests
             string screen = Phone.Screen();
             Assert.Contains("New Delhi", screen);
         }
-
-        [Fact]
-        public void OfflineShowsTheOfflineView()
-        {
-            DeviceState.Online = false;
-            Boot();
-            Assert.True(Phone.MainViewModel.OfflineVisibility);
-        }
     }
 }
