@@ -41,7 +41,13 @@ namespace Mausam.Tests
             .Where(field => !field.IsLiteral && !field.IsInitOnly)
             .ToDictionary(field => field, field => field.GetValue(null));
 
-        private readonly string _home = Path.Combine(Path.GetTempPath(), "mausam-test-" + Guid.NewGuid().ToString("N"));
+        /// <summary>
+        /// The test run's folder of home folders, removed when the run ends (an image the app
+        /// still caches after its test can write into a home folder already removed).
+        /// </summary>
+        private static readonly string s_homes = HomesFolder();
+
+        private readonly string _home = Path.Combine(s_homes, Guid.NewGuid().ToString("N"));
 
         protected WebApplication Server { get; private set; }
 
@@ -85,6 +91,19 @@ namespace Mausam.Tests
         {
             await Server.DisposeAsync();
             Directory.Delete(_home, true);
+        }
+
+        private static string HomesFolder()
+        {
+            string homes = Path.Combine(Path.GetTempPath(), "mausam-tests-" + Environment.ProcessId);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                if (Directory.Exists(homes))
+                {
+                    Directory.Delete(homes, true);
+                }
+            };
+            return homes;
         }
 
         private static string ServerUrl()
