@@ -14,9 +14,10 @@ namespace AndroidLauncher
     public static class Program
     {
         /// <summary>
-        /// No argument: boot and print the screen. `widget`: place the home-screen widget and print
-        /// it. `push [stationId]`: deliver a Firebase token and a push message, print the
-        /// notification, tap it and print the screen. `resume`: pause and resume the app.
+        /// No argument: boot and print the screen, then the forecast tab. `widget`: place the
+        /// home-screen widget and print it. `push [stationId]`: deliver a Firebase token and a push
+        /// message, print the notification, tap it and print the screen. `resume`: pause and
+        /// resume the app.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -39,6 +40,15 @@ namespace AndroidLauncher
             Console.WriteLine(Phone.Screen());
             switch (run)
             {
+                case "start":
+                    // The user looks at the forecast tab too.
+                    if (Phone.MainViewModel?.StateWeatherDataModel != null)
+                    {
+                        Looper.MainLooper.Post(() => Phone.MainViewModel.ForecastWeatherClickedCommand.Execute(null));
+                        Phone.Settle();
+                        Console.WriteLine(Phone.Screen());
+                    }
+                    break;
                 case "widget":
                     int id = AppWidgetManager.PlaceWidget(typeof(Widget_White_Provider));
                     Phone.Settle(() => AppWidgetManager.HomeScreen.ContainsKey(id));
