@@ -129,8 +129,7 @@ namespace Mausam.Tests
         [Fact]
         public void HeadRenderersEffectAndHomeCommandsWork()
         {
-            var alerts = new List<string>();
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) => alerts.Add(alert.Message));
+            List<string> alerts = AlertsShown();
             Boot();
             var master = (MasterPage)Xamarin.Forms.Application.Current.MainPage;
             var home = (HomePageViewModel)App.UnityContainer.Resolve(typeof(HomePageViewModel));
@@ -152,8 +151,8 @@ namespace Mausam.Tests
 
             // The main page's search opens the popup, whose entry has no underline.
             Phone.MainViewModel.SearchHandlerCommand.Execute(null);
-            Phone.Settle(() => PopupNavigation.Instance.PopupStack.OfType<SearchLocationPopupPage>().Any(p => Platform.GetRenderer(p) != null));
-            Entry entry = Find<Entry>(PopupNavigation.Instance.PopupStack.OfType<SearchLocationPopupPage>().Single());
+            Phone.Settle(() => OpenPopups.OfType<SearchLocationPopupPage>().Any(p => Platform.GetRenderer(p) != null));
+            Entry entry = Find<Entry>(OpenPopups.OfType<SearchLocationPopupPage>().Single());
             Assert.Null(((ViewGroup)Platform.GetRenderer(entry).View).GetChildAt(0).Background);
             Done(PopupNavigation.Instance.PopAllAsync());
 
@@ -171,7 +170,7 @@ namespace Mausam.Tests
             home.FavouritelocationCommand.Execute(null);
             Phone.Settle(() => alerts.Count == 2);
             Assert.All(alerts, a => Assert.Equal(Mausam.Mobile.Translations.AppResources.Label_CheckConnection, a));
-            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(alerts, Page.AlertSignalName);
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.Appwidget;
-using Looper = Android.OS.Looper;
 using AndroidLauncher;
 using Mausam.Mobile.Droid.WidgetHelper;
 using Mausam.Mobile.Models;
@@ -15,7 +14,6 @@ using Mausam.Mobile.Views.Popup;
 using Mausam.Mobile.Views.Shared;
 using MausamServer;
 using Microsoft.Extensions.DependencyInjection;
-using Rg.Plugins.Popup.Services;
 using SQLite;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -44,12 +42,12 @@ namespace Mausam.Tests
             SearchLocationPopupPage popup = OpenSearch();
             Type(popup, "che");
             Assert.Equal(new[] { "Chennai" }, Stations(popup));
-            Click(Find<ImageButton>(popup));
+            Tap(Find<ImageButton>(popup));
             Assert.Equal(6, Stations(popup).Count);
             Assert.True(((SearchLocationPopupPageViewModel)popup.BindingContext).SearchIconVisibility);
             Type(popup, "che");
             PickRow(Find<ListView>(popup), 0);
-            Phone.Settle(() => Phone.MainViewModel.TitleLabel == "Chennai" && !PopupNavigation.Instance.PopupStack.Any());
+            Phone.Settle(() => Phone.MainViewModel.TitleLabel == "Chennai" && !OpenPopups.Any());
             Assert.Contains("Chennai", Phone.Screen());
         }
 
@@ -59,12 +57,12 @@ namespace Mausam.Tests
             StartInBengaluru();
             MainPageViewModel main = Phone.MainViewModel;
             Assert.True(main.LocationNavogationIconVisible);
-            Click(Find<ImageButton>(MainPage, b => b.Command == main.FavouritelocationCommand));
-            Phone.Settle(() => main.FavouriteLocationSucessIconVisiblity && !PopupNavigation.Instance.PopupStack.Any());
+            Tap(Find<ImageButton>(MainPage, b => b.Command == main.FavouritelocationCommand));
+            Phone.Settle(() => main.FavouriteLocationSucessIconVisiblity && !OpenPopups.Any());
             Assert.False(main.LocationNavogationIconVisible);
             Assert.Equal(new[] { 43295 }, Store.Favourites(Device));
             Assert.Equal(43295, Assert.Single(Table()).StationId);
-            Assert.Contains("Bengaluru", Labels(Menu));
+            Assert.Contains("Bengaluru", Labels(MenuPage));
         }
 
         [Fact]
@@ -80,19 +78,18 @@ namespace Mausam.Tests
             LongPress(Card("Chennai"));
             Assert.True(MenuModel.IsDeleteSelected);
             Assert.All(MenuModel.FavouriteLocations, f => Assert.True(f.IsDelete));
-            Click(Find<Xamarin.Forms.Button>(Menu));
+            Tap(Find<Xamarin.Forms.Button>(MenuPage));
             Assert.All(MenuModel.FavouriteLocations, f => Assert.False(f.IsDelete));
 
-            var alerts = new List<string>();
-            MessagingCenter.Subscribe<Page, AlertArguments>(alerts, Page.AlertSignalName, (page, alert) => alerts.Add(alert.Message));
+            List<string> alerts = AlertsShown();
             LongPress(Card("Chennai"));
             Tap(Find<StackLayout>(Card("Chennai"), s => s.GestureRecognizers.Any()));
-            Phone.Settle(() => Phone.MainViewModel.TitleLabel == "Bengaluru" && !PopupNavigation.Instance.PopupStack.Any());
+            Phone.Settle(() => Phone.MainViewModel.TitleLabel == "Bengaluru" && !OpenPopups.Any());
             Assert.Equal(new[] { 42182 }, Store.Favourites(Device));
             Assert.Equal("New Delhi", Assert.Single(Table()).StateName);
             MessagingCenter.Unsubscribe<Page, AlertArguments>(alerts, Page.AlertSignalName);
             Assert.Contains(alerts, a => a.Contains("Chennai"));
-            Assert.DoesNotContain("Chennai", Labels(Menu));
+            Assert.DoesNotContain("Chennai", Labels(MenuPage));
             AppWidgetManager.RemoveWidget(widget);
         }
 
@@ -102,12 +99,12 @@ namespace Mausam.Tests
             StartInBengaluru();
             ChooseLanguage("hi-IN");
             Assert.Equal("बेंगलुरु", Phone.MainViewModel.TitleLabel);
-            Assert.Contains("स्थान", Labels(Menu));
-            Assert.Contains("हिंदी", Labels(Menu));
+            Assert.Contains("स्थान", Labels(MenuPage));
+            Assert.Contains("हिंदी", Labels(MenuPage));
             Close(OpenSearch());
             ChooseLanguage("en-IN");
             Assert.Equal("Bengaluru", Phone.MainViewModel.TitleLabel);
-            Assert.Contains("Locations", Labels(Menu));
+            Assert.Contains("Locations", Labels(MenuPage));
         }
 
         [Fact]
@@ -142,7 +139,7 @@ namespace Mausam.Tests
             PickRow(Find<ListView>(popup), Row(popup, "hi-IN"));
             Assert.Equal(new[] { "hi-IN" }, Selected(popup));
             Tap(popup.FindByName<StackLayout>("CancelLayout"));
-            Phone.Settle(() => !PopupNavigation.Instance.PopupStack.Any());
+            Phone.Settle(() => !OpenPopups.Any());
             Assert.Equal("English", MenuModel.SelectedLanguage);
             Assert.Equal("Bengaluru", Phone.MainViewModel.TitleLabel);
             Assert.Equal(new[] { "en-IN" }, Selected(OpenLanguages()));
@@ -161,7 +158,7 @@ namespace Mausam.Tests
                 db.Insert(new FavouriteLocationsUI { StateName = "Bengaluru", StationId = 43295, Lattitude = 12.9667f, Longitude = 77.5833f });
             }
             StartInBengaluru();
-            Phone.Settle(() => Labels(Menu).Contains("New Delhi"));
+            Phone.Settle(() => Labels(MenuPage).Contains("New Delhi"));
             Assert.Equal(new[] { "Chennai", "New Delhi" }, Table().Select(f => f.StateName).OrderBy(n => n));
             Assert.True(Table().Single(f => f.StationId == 43279).IsSelected);
 
@@ -169,7 +166,7 @@ namespace Mausam.Tests
             DeviceState.Online = false;
             StartInBengaluru();
             Assert.Equal(2, Table().Count);
-            Assert.Contains("New Delhi", Labels(Menu));
+            Assert.Contains("New Delhi", Labels(MenuPage));
 
             EndApp();
             DeviceState.Online = true;
@@ -211,11 +208,6 @@ namespace Mausam.Tests
             get { return (MasterDetailPage)Xamarin.Forms.Application.Current.MainPage; }
         }
 
-        private static Page Menu
-        {
-            get { return Shell.Master; }
-        }
-
         private static MasterPageViewModel MenuModel
         {
             get { return (MasterPageViewModel)Shell.BindingContext; }
@@ -231,55 +223,19 @@ namespace Mausam.Tests
             return new DBServices<FavouriteLocationsUI>().Get();
         }
 
-        /// <summary>
-        /// The element and what it shows inside it, leaving out hidden parts.
-        /// </summary>
-        private static IEnumerable<Element> Shown(Element element)
-        {
-            if (element is VisualElement visual && !visual.IsVisible)
-            {
-                return Enumerable.Empty<Element>();
-            }
-            return new[] { element }.Concat(Platform.Children(element).SelectMany(Shown));
-        }
-
         private static T Find<T>(Element root, Func<T, bool> match = null)
         {
-            return Shown(root).OfType<T>().First(match ?? (x => true));
+            return ShownElements(root).OfType<T>().First(match ?? (x => true));
         }
 
         private static List<string> Labels(Element root)
         {
-            return Shown(root).OfType<Label>().Select(l => l.FormattedText?.ToString() ?? l.Text).ToList();
-        }
-
-        private static void Tap(View view)
-        {
-            Do(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view));
-        }
-
-        private static void Click(IButtonController button)
-        {
-            Do(button.SendClicked);
+            return ShownElements(root).OfType<Label>().Select(l => l.FormattedText?.ToString() ?? l.Text).ToList();
         }
 
         private static void LongPress(View view)
         {
-            Do(() => Platform.GetRenderer(view).View.PerformLongClick());
-        }
-
-        /// <summary>
-        /// The user's touch, run on the phone's main loop as the platform delivers it.
-        /// </summary>
-        private static void Do(Action touch)
-        {
-            bool done = false;
-            Looper.MainLooper.Post(() =>
-            {
-                touch();
-                done = true;
-            });
-            Looper.MainLooper.RunUntil(() => done, Phone.Timeout);
+            OnMainLoop(() => Platform.GetRenderer(view).View.PerformLongClick());
         }
 
         /// <summary>
@@ -287,7 +243,7 @@ namespace Mausam.Tests
         /// </summary>
         private static void PickRow(ListView list, int row)
         {
-            Do(() => list.NotifyRowTapped(row, ((ITemplatedItemsView<Cell>)list).TemplatedItems[row]));
+            OnMainLoop(() => list.NotifyRowTapped(row, ((ITemplatedItemsView<Cell>)list).TemplatedItems[row]));
         }
 
         /// <summary>
@@ -295,7 +251,7 @@ namespace Mausam.Tests
         /// </summary>
         private static Frame Card(string station)
         {
-            return Find<Frame>(Menu, f => (f.BindingContext as FavouriteLocationsUI)?.StateName == station);
+            return Find<Frame>(MenuPage, f => (f.BindingContext as FavouriteLocationsUI)?.StateName == station);
         }
 
         private static bool WidgetShows(int widget, string text)
@@ -305,10 +261,10 @@ namespace Mausam.Tests
 
         private static SearchLocationPopupPage OpenSearch()
         {
-            Click(Find<ImageButton>(MainPage, b => b.Command == Phone.MainViewModel.SearchHandlerCommand));
-            Phone.Settle(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is SearchLocationPopupPage page
+            Tap(Find<ImageButton>(MainPage, b => b.Command == Phone.MainViewModel.SearchHandlerCommand));
+            Phone.Settle(() => OpenPopups.LastOrDefault() is SearchLocationPopupPage page
                 && ((SearchLocationPopupPageViewModel)page.BindingContext).ListViewVisibility);
-            return (SearchLocationPopupPage)PopupNavigation.Instance.PopupStack.Last();
+            return (SearchLocationPopupPage)OpenPopups.Last();
         }
 
         /// <summary>
@@ -317,13 +273,13 @@ namespace Mausam.Tests
         private static void Close(SearchLocationPopupPage popup)
         {
             Tap(Find<Image>(popup, i => i.GestureRecognizers.Any()));
-            Phone.Settle(() => !PopupNavigation.Instance.PopupStack.Contains(popup));
+            Phone.Settle(() => !OpenPopups.Contains(popup));
         }
 
         private static void Type(Page popup, string text)
         {
             Entry entry = Find<Entry>(popup);
-            Do(() => entry.Text = text);
+            OnMainLoop(() => entry.Text = text);
         }
 
         /// <summary>
@@ -331,15 +287,15 @@ namespace Mausam.Tests
         /// </summary>
         private static List<string> Stations(Page popup)
         {
-            ListView list = Shown(popup).OfType<ListView>().FirstOrDefault();
+            ListView list = ShownElements(popup).OfType<ListView>().FirstOrDefault();
             return list == null ? new List<string>() : list.ItemsSource.Cast<LocationModel>().Select(l => l.Station).ToList();
         }
 
         private static SingleSelectPopupPage OpenLanguages()
         {
-            Tap(Find<Grid>(Menu, g => g.GestureRecognizers.Any() && Labels(g).Contains(MenuModel.SelectedLanguage)));
-            Phone.Settle(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is SingleSelectPopupPage);
-            return (SingleSelectPopupPage)PopupNavigation.Instance.PopupStack.Last();
+            Tap(Find<Grid>(MenuPage, g => g.GestureRecognizers.Any() && Labels(g).Contains(MenuModel.SelectedLanguage)));
+            Phone.Settle(() => OpenPopups.LastOrDefault() is SingleSelectPopupPage);
+            return (SingleSelectPopupPage)OpenPopups.Last();
         }
 
         private static int Row(Page popup, string language)
@@ -360,9 +316,9 @@ namespace Mausam.Tests
             SingleSelectPopupPage popup = OpenLanguages();
             PickRow(Find<ListView>(popup), Row(popup, language));
             // The OK button: the second tappable layout of the button row (Cancel is the first).
-            Tap(Shown(popup).OfType<StackLayout>().Where(s => s.GestureRecognizers.Any()).Last());
+            Tap(ShownElements(popup).OfType<StackLayout>().Last(s => s.GestureRecognizers.Any()));
             string station = language == "hi-IN" ? "बेंगलुरु" : "Bengaluru";
-            Phone.Settle(() => Phone.MainViewModel?.TitleLabel == station && !PopupNavigation.Instance.PopupStack.Any());
+            Phone.Settle(() => Phone.MainViewModel?.TitleLabel == station && !OpenPopups.Any());
         }
     }
 }

@@ -174,8 +174,7 @@ namespace Mausam.Tests
         /// </summary>
         private static void TapIcon(ICommand command)
         {
-            ImageButton icon = ShownElements(MainScreen).OfType<ImageButton>().Single(button => button.Command == command);
-            OnMainLoop(() => ((IButtonController)icon).SendClicked());
+            Tap(ShownElements(MainScreen).OfType<ImageButton>().Single(button => button.Command == command));
         }
     }
 }

@@ -8,7 +8,10 @@ using System.Reflection;
 using System.Threading.Tasks;
 using AndroidLauncher;
 using Microsoft.AspNetCore.Builder;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -125,6 +128,117 @@ namespace Mausam.Tests
         protected static void Boot()
         {
             Phone.Boot();
+        }
+
+        /// <summary>The popups on screen, the top one last.</summary>
+        protected static IReadOnlyList<Page> OpenPopups
+        {
+            get { return PopupNavigation.Instance.PopupStack; }
+        }
+
+        /// <summary>The menu (the master page's Master).</summary>
+        protected static Page MenuPage
+        {
+            get { return ((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Master; }
+        }
+
+        /// <summary>The page the detail's navigation page shows.</summary>
+        protected static Page MainScreen
+        {
+            get { return ((NavigationPage)((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage; }
+        }
+
+        /// <summary>The elements under root the user can see (hidden branches left out).</summary>
+        protected static IEnumerable<Element> ShownElements(Element root)
+        {
+            if (root is VisualElement visual && !visual.IsVisible)
+            {
+                yield break;
+            }
+            yield return root;
+            foreach (Element child in Xamarin.Forms.Platform.Android.Platform.Children(root))
+            {
+                foreach (Element shown in ShownElements(child))
+                {
+                    yield return shown;
+                }
+            }
+        }
+
+        /// <summary>The texts of the labels and buttons the user can see under root.</summary>
+        protected static List<string> ShownTexts(Element root)
+        {
+            return ShownElements(root)
+                .Select(e => e is Label label ? label.FormattedText?.ToString() ?? label.Text : (e as Button)?.Text)
+                .Where(text => text != null)
+                .ToList();
+        }
+
+        /// <summary>The user taps the first shown element matching.</summary>
+        protected static void TapShown(Element root, Func<Element, bool> match)
+        {
+            Tap(ShownElements(root).First(match));
+        }
+
+        /// <summary>
+        /// The user taps the element: a button or image button is clicked, anything else taps the
+        /// nearest tap recognizer on it or its parents.
+        /// </summary>
+        protected static void Tap(Element target)
+        {
+            OnMainLoop(() =>
+            {
+                if (target is IButtonController button)
+                {
+                    button.SendClicked();
+                    return;
+                }
+                View tapped = AncestorsAndSelf(target).OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+                tapped.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(tapped);
+            });
+        }
+
+        /// <summary>Runs the action on the app's main loop, as the phone's input does, and waits for it.</summary>
+        protected static void OnMainLoop(Action action)
+        {
+            bool done = false;
+            Android.OS.Looper.MainLooper.Post(() =>
+            {
+                action();
+                done = true;
+            });
+            Android.OS.Looper.MainLooper.RunUntil(() => done, Phone.Timeout);
+        }
+
+        protected static void TapShownText(Element root, string text)
+        {
+            TapShown(root, e => e is Label label && label.Text == text || e is Button button && button.Text == text);
+        }
+
+        /// <summary>
+        /// The messages of the alerts the app shows from now on; the user answers those with a
+        /// choice with answer.
+        /// </summary>
+        protected static List<string> AlertsShown(bool answer = true)
+        {
+            var alerts = new List<string>();
+            Xamarin.Forms.Platform.Android.Platform.AlertAnswer = alert => answer;
+            MessagingCenter.Subscribe<Page, AlertArguments>(alerts, Page.AlertSignalName, (page, alert) =>
+            {
+                lock (alerts)
+                {
+                    alerts.Add(alert.Message);
+                }
+            });
+            return alerts;
+        }
+
+        private static IEnumerable<Element> AncestorsAndSelf(Element element)
+        {
+            for (; element != null; element = element.Parent)
+            {
+                yield return element;
+            }
         }
     }
 }
