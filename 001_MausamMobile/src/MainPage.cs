@@ -30,8 +30,6 @@ IEventAggregator eventAggregator, IAnalyticsService analyticsService)
             : base(pageDialogService, eventAggregator, analyticsService)
         {
             InitializeComponent();
-            viewModel = BindingContext as MainPageViewModel;
-            SetItemTemplates();
         }
 
         /// <summary>

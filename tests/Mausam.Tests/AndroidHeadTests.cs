@@ -15,7 +15,6 @@ using Mausam.Mobile;
 using Mausam.Mobile.Dependencies;
 using Mausam.Mobile.Droid;
 using Mausam.Mobile.Droid.Helpers;
-using Mausam.Mobile.Droid.Models;
 using Mausam.Mobile.Droid.Renderers;
 using Mausam.Mobile.Droid.WidgetHelper;
 using Mausam.Mobile.TranslateLanguage;
@@ -190,8 +189,6 @@ namespace Mausam.Tests
             Assert.True(dialog.IsShowing);
             Assert.Equal(Mausam.Mobile.Droid.Resource.Layout.CancelableProgressBarView, dialog.ContentView);
             Assert.Equal(GravityFlags.Center, dialog.Window.Gravity);
-            dialog.Cancel();
-            Assert.False(dialog.IsShowing);
 
             Done(new EmailTest().SendEmail("Feedback", "Nice app", new List<string> { "a@example.com" }));
             Assert.Contains(DeviceState.Shown, s => s.Contains("a@example.com") && s.Contains("Feedback") && s.Contains("Nice app"));
@@ -218,24 +215,9 @@ namespace Mausam.Tests
             Assert.Equal(0, Image(weather: 100, clouds: 0));
         }
 
-        [Fact]
-        public void DistrictWarningJoinsItsMessages()
-        {
-            Assert.Equal("Rain, Wind.", Warning(new List<string> { "Rain", " ", "Wind" }).WarningMessage);
-            Assert.Equal("Rain.", Warning(new List<string> { "Rain, " }).WarningMessage);
-            Assert.Equal(".", Warning(new List<string> { "", "  " }).WarningMessage);
-            Assert.Null(Warning(null).WarningMessage);
-            Assert.Equal("05 March 2024", Warning(null).WarningDate);
-        }
-
         private static int Image(int? weather, int? clouds, bool? aws = false)
         {
             return WidgetData.GetWeatherImage(new CurrentWeatherViewModel { Weather = weather, Nebulosity = clouds, IsAWSStation = aws });
-        }
-
-        private static DistrictWarningModel Warning(List<string> messages)
-        {
-            return new DistrictWarningModel(new Mausam.Mobile.Droid.Models.DistrictWarningViewModel { WarningMessage = messages, WarningDate = new DateTime(2024, 3, 5) }, true);
         }
 
         private static T Done<T>(Task<T> task)

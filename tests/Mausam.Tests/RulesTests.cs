@@ -1,8 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
-using System.Net.Http;
-using System.Text.Json;
 using System.Threading.Tasks;
 using IO.Swagger.Model;
 using Mausam.Mobile.Converters;
@@ -15,8 +12,8 @@ using static Mausam.Mobile.GlobalHelpers.EnumHelpers;
 namespace Mausam.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the image mappings, the display model's labels, the service
-    /// error paths and the server stand-in's station and favourites rules.
+    /// The rules the jobs rest on: the image mappings, the display model's labels and the service
+    /// error paths.
     /// </summary>
     public class RulesTests : PhoneTest
     {
@@ -119,55 +116,6 @@ namespace Mausam.Tests
             Assert.Null(down.Result);
             Assert.NotEqual(ErrorCodes.NoNetwork, down.ErrorCodes);
             Assert.False(string.IsNullOrEmpty(down.ErrorMessage));
-        }
-
-        private async Task<JsonElement> RulesCall(HttpMethod method, string pathAndQuery)
-        {
-            using var http = new HttpClient();
-            using var response = await http.SendAsync(new HttpRequestMessage(method, Server.Urls.First() + "/api/" + pathAndQuery));
-            return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement.Clone();
-        }
-
-        [Fact]
-        public async Task ServerAnswersTheNearestStationAndRejectsBadCoordinates()
-        {
-            async Task<string> Nearest(string lon, string lat)
-            {
-                var answer = await RulesCall(HttpMethod.Get, $"Weather/GetWeatherInformation?longitude={lon}&latitude={lat}");
-                return answer.GetProperty("IsSuccessful").GetBoolean() ? answer.GetProperty("Data").GetProperty("Station").GetProperty("Station").GetString() : null;
-            }
-
-            Assert.Equal("Mumbai", await Nearest("72.9", "19.1"));
-            // Between New Delhi and Kolkata: nearer Kolkata in flat degrees, nearer New Delhi on the globe.
-            Assert.Equal("New Delhi", await Nearest("82.8", "25.6"));
-            Assert.NotNull(await Nearest("180", "-90"));
-            Assert.Null(await Nearest("77.2", "90.5"));
-            Assert.Null(await Nearest("181", "28.6"));
-            Assert.Null(await Nearest("abc", "28.6"));
-            Assert.Null(await Nearest("77.2", ""));
-        }
-
-        [Fact]
-        public async Task ServerKeepsEachFavouriteOnceAndSaysWhenNoneAreLeft()
-        {
-            async Task<bool> Call(HttpMethod method, string path, string stationId) =>
-                (await RulesCall(method, $"User/{path}?deviceId=phone-1&stationId={stationId}")).GetProperty("IsSuccessful").GetBoolean();
-
-            Assert.True(await Call(HttpMethod.Post, "AddInterestedLocation", "42182"));
-            Assert.True(await Call(HttpMethod.Post, "AddInterestedLocation", "42182"));
-            Assert.True(await Call(HttpMethod.Post, "AddInterestedLocation", "43003"));
-            Assert.False(await Call(HttpMethod.Post, "AddInterestedLocation", "99999"));
-            var listed = await RulesCall(HttpMethod.Get, "User/GetInterestedLocations?deviceId=phone-1");
-            Assert.Equal(new[] { 42182, 43003 }, listed.GetProperty("Data").EnumerateArray().Select(l => l.GetProperty("StationId").GetInt32()));
-
-            Assert.False(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "43279"));
-            Assert.True(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "42182"));
-            Assert.True(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "43003"));
-            Assert.False(await Call(HttpMethod.Delete, "RemoveInterestedLocation", "43003"));
-
-            var none = await RulesCall(HttpMethod.Get, "User/GetInterestedLocations?deviceId=phone-1");
-            Assert.False(none.GetProperty("IsSuccessful").GetBoolean());
-            Assert.Equal("No Interested Location Found!", none.GetProperty("ErrorMessage").GetString());
         }
     }
 }

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace Mausam.Mobile.Converters
 {
     /// <summary>
-    /// Negates a bool, both ways; anything else counts as false and gives true.
+    /// Negates a bool; anything else counts as false and gives true.
     /// </summary>
     public class InverseBoolConverter : IValueConverter
     {
@@ -16,7 +16,7 @@ namespace Mausam.Mobile.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return Convert(value, targetType, parameter, culture);
+            throw new NotImplementedException();
         }
     }
 }

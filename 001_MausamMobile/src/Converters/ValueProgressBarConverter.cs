@@ -11,12 +11,12 @@ namespace Mausam.Mobile.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value == null ? 0d : Math.Max(0d, Math.Min(1d, System.Convert.ToDouble(value, culture) / 100d));
+            return System.Convert.ToDouble(value, culture) / 100d;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value == null ? 0d : System.Convert.ToDouble(value, culture) * 100d;
+            throw new NotImplementedException();
         }
     }
 }

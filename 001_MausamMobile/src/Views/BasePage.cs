@@ -7,8 +7,7 @@ namespace Mausam.Mobile.Views
 {
     /// <summary>
     /// Base of the app's full-screen pages. Pages built by XAML alone use the parameterless
-    /// constructor; pages that want the dialog, event and analytics services take them through the
-    /// other one.
+    /// constructor; MainPage also declares one that takes the dialog, event and analytics services.
     /// </summary>
     public class BasePage : ContentPage
     {
@@ -18,15 +17,6 @@ namespace Mausam.Mobile.Views
 
         public BasePage(IPageDialogService pageDialogService, IEventAggregator eventAggregator, IAnalyticsService analyticsService)
         {
-            PageDialogService = pageDialogService;
-            EventAggregator = eventAggregator;
-            AnalyticsService = analyticsService;
         }
-
-        protected IPageDialogService PageDialogService { get; }
-
-        protected IEventAggregator EventAggregator { get; }
-
-        protected IAnalyticsService AnalyticsService { get; }
     }
 }

@@ -5,8 +5,7 @@ using Android.OS;
 namespace Mausam.Mobile.Droid.Front_Tab
 {
     /// <summary>
-    /// The launcher entry: starts MainActivity with the same extras (a notification's data) and
-    /// closes.
+    /// The launcher entry: starts MainActivity and closes.
     /// </summary>
     [Activity(Label = "Mausam", Icon = "@drawable/icon", MainLauncher = true, NoHistory = true)]
     public class SplashActivity : Activity
@@ -14,12 +13,7 @@ namespace Mausam.Mobile.Droid.Front_Tab
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            var mainIntent = new Intent(this, typeof(MainActivity));
-            if (Intent?.Extras != null)
-            {
-                mainIntent.PutExtras(Intent.Extras);
-            }
-            StartActivity(mainIntent);
+            StartActivity(new Intent(this, typeof(MainActivity)));
             Finish();
         }
     }

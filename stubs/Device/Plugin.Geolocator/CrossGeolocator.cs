@@ -10,8 +10,8 @@ namespace Plugin.Geolocator
 
         private class GeolocatorImplementation : IGeolocator
         {
-            /// <summary>A phone that can give no fix (DeviceState.Location null) has no usable provider.</summary>
-            public bool IsGeolocationAvailable => DeviceState.Location != null;
+            /// <summary>The phone has a location provider; whether it gives a fix is DeviceState.Location.</summary>
+            public bool IsGeolocationAvailable => true;
 
             public bool IsGeolocationEnabled => DeviceState.LocationEnabled;
         }

@@ -30,11 +30,8 @@ namespace Xamarin.Essentials
     {
         public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout = default)
         {
-            DesiredAccuracy = accuracy;
             Timeout = timeout;
         }
-
-        public GeolocationAccuracy DesiredAccuracy { get; }
 
         public TimeSpan Timeout { get; }
     }

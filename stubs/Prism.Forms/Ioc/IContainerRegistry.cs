@@ -25,10 +25,5 @@ namespace Prism.Ioc
         /// its view model is found by convention.
         /// </summary>
         IContainerRegistry RegisterForNavigation<TView>(string name = null) where TView : Page;
-
-        /// <summary>
-        /// As <see cref="RegisterForNavigation{TView}"/>, with <typeparamref name="TViewModel"/> as the view model.
-        /// </summary>
-        IContainerRegistry RegisterForNavigation<TView, TViewModel>(string name = null) where TView : Page;
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Prism.Forms: finds and creates a page's view model.
 using System;
-using System.Collections.Generic;
 using Prism.Navigation;
 using Prism.Unity;
 using Xamarin.Forms;
@@ -11,13 +10,11 @@ namespace Prism.Mvvm
     {
         /// <summary>
         /// Set to true (in XAML: mvvm:ViewModelLocator.AutowireViewModel="True") to give the page its
-        /// view model: the type registered with RegisterForNavigation, else X.ViewModels.[Sub.]PViewModel
-        /// for the view X.Views.[Sub.]P (X.ViewModels.PViewModel for X.P). No such type, nothing happens.
+        /// view model: X.ViewModels.[Sub.]PViewModel for the view X.Views.[Sub.]P (X.ViewModels.PViewModel
+        /// for X.P). No such type, nothing happens.
         /// </summary>
         public static readonly BindableProperty AutowireViewModelProperty =
             BindableProperty.CreateAttached("AutowireViewModel", typeof(bool), typeof(ViewModelLocator), false, propertyChanged: OnAutowireViewModelChanged);
-
-        internal static readonly Dictionary<Type, Type> ViewModelTypes = new Dictionary<Type, Type>();
 
         public static bool GetAutowireViewModel(BindableObject bindable)
         {
@@ -41,15 +38,12 @@ namespace Prism.Mvvm
             {
                 return;
             }
-            if (!ViewModelTypes.TryGetValue(viewType, out var viewModelType))
+            var name = viewType.FullName;
+            name = name.Contains(".Views.") ? name.Replace(".Views.", ".ViewModels.") : name.Insert(name.LastIndexOf('.') + 1, "ViewModels.");
+            var viewModelType = viewType.Assembly.GetType(name + "ViewModel");
+            if (viewModelType == null)
             {
-                var name = viewType.FullName;
-                name = name.Contains(".Views.") ? name.Replace(".Views.", ".ViewModels.") : name.Insert(name.LastIndexOf('.') + 1, "ViewModels.");
-                viewModelType = viewType.Assembly.GetType(name + "ViewModel");
-                if (viewModelType == null)
-                {
-                    return;
-                }
+                return;
             }
             var navigationService = container.Resolve<INavigationService>();
             if (navigationService is PageNavigationService pageNavigationService)

@@ -2,7 +2,6 @@
 using System;
 using System.Linq;
 using Prism.Ioc;
-using Prism.Mvvm;
 using Unity;
 using Unity.Injection;
 using Unity.Resolution;
@@ -43,12 +42,6 @@ namespace Prism.Unity
             var members = typeof(NavigationPage).IsAssignableFrom(typeof(TView)) ? new InjectionMember[] { new InjectionConstructor() } : new InjectionMember[0];
             _container.RegisterType<object, TView>(name ?? typeof(TView).Name, members);
             return this;
-        }
-
-        public IContainerRegistry RegisterForNavigation<TView, TViewModel>(string name = null) where TView : Page
-        {
-            ViewModelLocator.ViewModelTypes[typeof(TView)] = typeof(TViewModel);
-            return RegisterForNavigation<TView>(name);
         }
 
         public object Resolve(Type type)

@@ -22,8 +22,6 @@ namespace Android.App
         /// </summary>
         public string Text { get; private set; }
 
-        public int SmallIcon { get; private set; }
-
         public PendingIntent ContentIntent { get; private set; }
 
         public bool AutoCancel { get; private set; }
@@ -51,7 +49,6 @@ namespace Android.App
 
             public Builder SetSmallIcon(int icon)
             {
-                _notification.SmallIcon = icon;
                 return this;
             }
 

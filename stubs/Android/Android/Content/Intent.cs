@@ -44,14 +44,6 @@ namespace Android.Content
 
         public ICollection<string> Categories { get; } = new HashSet<string>();
 
-        /// <summary>
-        /// The extras, or null when there are none.
-        /// </summary>
-        public Bundle Extras
-        {
-            get { return _extras.Values.Count == 0 ? null : _extras; }
-        }
-
         internal System.Type Target { get; }
 
         public void SetAction(string action)
@@ -98,14 +90,6 @@ namespace Android.Content
         public void PutExtra(string name, int[] value)
         {
             _extras.Values[name] = value;
-        }
-
-        public void PutExtras(Bundle extras)
-        {
-            foreach (KeyValuePair<string, object> extra in extras.Values)
-            {
-                _extras.Values[extra.Key] = extra.Value;
-            }
         }
 
         public string GetStringExtra(string name)

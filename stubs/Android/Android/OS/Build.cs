@@ -6,9 +6,9 @@ namespace Android.OS
         public static class VERSION
         {
             /// <summary>
-            /// The phone's API level: Android 11 unless a test sets another.
+            /// The phone's API level: Android 11.
             /// </summary>
-            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.R;
+            public static BuildVersionCodes SdkInt { get; } = BuildVersionCodes.R;
         }
     }
 

@@ -26,19 +26,6 @@ namespace Android.Views
         public event EventHandler<LongClickEventArgs> LongClick;
 
         /// <summary>
-        /// The user taps the view. False when nothing listens.
-        /// </summary>
-        public bool PerformClick()
-        {
-            if (Click == null)
-            {
-                return false;
-            }
-            Click(this, EventArgs.Empty);
-            return true;
-        }
-
-        /// <summary>
         /// The user presses and holds the view. False when it is not long-clickable or nothing
         /// listens.
         /// </summary>
@@ -80,11 +67,6 @@ namespace Android.Views
 
         public ViewGroup(Context context) : base(context)
         {
-        }
-
-        public int ChildCount
-        {
-            get { return _children.Count; }
         }
 
         public View GetChildAt(int index)

@@ -54,11 +54,6 @@ namespace Android.Widget
             get { return _images; }
         }
 
-        public IReadOnlyDictionary<int, PendingIntent> ClickIntents
-        {
-            get { return _clickIntents; }
-        }
-
         public void SetTextViewText(int viewId, string text)
         {
             _texts[viewId] = text;
