@@ -81,6 +81,12 @@ namespace Mausam.Tests
             Assert.Matches(@"^Updated \d\d \w+ \d{4}$", WidgetText(id, Id.txt_updated_at));
             Assert.Equal(ViewStates.Gone, AppWidgetManager.HomeScreen[id].Visibilities[Id.widget_msg_view]);
 
+            // A second widget placed: both show the refresh icon, not the loader.
+            int second = AppWidgetManager.PlaceWidget(typeof(Widget_White_Provider));
+            Phone.Settle(() => WidgetText(second, Id.txt_weather_state) == "Mumbai");
+            Assert.All(new[] { id, second }, widget => Assert.Equal(ViewStates.Gone, AppWidgetManager.HomeScreen[widget].Visibilities[Id.widget_loader]));
+            AppWidgetManager.RemoveWidget(second);
+
             // The server's reading changes; the refresh icon fetches it.
             Server.Services.GetRequiredService<MausamServer.MausamData>().Stations.Single(s => s.Id == 43003).Observation.Temp = 30.5;
             AppWidgetManager.HomeScreen[id].Click(Id.image_refresh);
@@ -207,7 +213,7 @@ namespace Mausam.Tests
             Assert.Equal(Drawable.n03h, Image(weather: 2, clouds: 4));
             Assert.Equal(Drawable.n04h, Image(weather: 2, clouds: 8));
             Assert.Equal(0, Image(weather: 2, clouds: 9));
-            Assert.Equal(0, Image(weather: 3, clouds: 4));
+            Assert.Equal(Drawable.n03h, Image(weather: 3, clouds: 4));
             Assert.Equal(Drawable.n27h, Image(weather: 4, clouds: 0));
             Assert.Equal(Drawable.n23h, Image(weather: 45, clouds: 0));
             Assert.Equal(Drawable.n39h, Image(weather: 98, clouds: 0));

@@ -7,6 +7,8 @@ using AndroidLauncher;
 using Mausam.Mobile.GlobalHelpers;
 using Mausam.Mobile.ViewModels.CycloneIntegration;
 using Mausam.Mobile.Views.CycloneIntegration;
+using MausamServer;
+using Microsoft.Extensions.DependencyInjection;
 using Plugin.LocalNotification;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -34,9 +36,7 @@ namespace Mausam.Tests
             Assert.Empty(navigation.ModalStack);
 
             DeviceState.Online = true;
-            TapShownText(MenuPage, "Cyclone");
-            Phone.Settle(() => (navigation.ModalStack.LastOrDefault()?.BindingContext as CycloneWebViewPageViewModel)?.NationalBulletin != null);
-            Page cyclone = navigation.ModalStack.Last();
+            Page cyclone = Open(navigation);
             var model = (CycloneWebViewPageViewModel)cyclone.BindingContext;
 
             // The info page, and back.
@@ -79,6 +79,38 @@ namespace Mausam.Tests
             TapShown(cyclone, e => IsIcon(e, "back"));
             Phone.Settle(() => navigation.ModalStack.Count == 0);
             Assert.Equal("Chennai", Phone.MainViewModel.TitleLabel);
+
+            // Opened again, the closed page no longer answers the downloads, and files that
+            // cannot be written are reported as not saved.
+            foreach (string file in files)
+            {
+                File.Delete(file);
+                Directory.CreateDirectory(file);
+            }
+            cyclone = Open(navigation);
+            alerts.Clear();
+            OnMainLoop(() => ((CycloneWebViewPageViewModel)cyclone.BindingContext).StartDownloadCommand.Execute(null));
+            Phone.Settle(() => alerts.Count >= files.Length);
+            Assert.Equal(Enumerable.Repeat("The bulletin could not be saved.", files.Length), alerts);
+            TapShown(cyclone, e => IsIcon(e, "back"));
+            Phone.Settle(() => navigation.ModalStack.Count == 0);
+
+            // With no national bulletin issued, downloading finds nothing to save.
+            Server.Services.GetRequiredService<MausamData>().Bulletins.Remove("NationalBulletins");
+            cyclone = Open(navigation);
+            OnMainLoop(() => ((CycloneWebViewPageViewModel)cyclone.BindingContext).StartDownloadCommand.Execute(null));
+            Phone.Settle(() => !OpenPopups.Any());
+            Assert.Equal(files.Length, alerts.Count);
+        }
+
+        /// <summary>
+        /// The user opens the cyclone page from the menu; it shows once its bulletins have loaded.
+        /// </summary>
+        private static Page Open(INavigation navigation)
+        {
+            TapShownText(MenuPage, "Cyclone");
+            Phone.Settle(() => (navigation.ModalStack.LastOrDefault()?.BindingContext as CycloneWebViewPageViewModel)?.NationalBulletin != null);
+            return navigation.ModalStack.Last();
         }
 
         private static bool IsIcon(Element element, string file)

@@ -81,10 +81,12 @@ namespace Mausam.Tests
             Tap(Find<Xamarin.Forms.Button>(MenuPage));
             Assert.All(MenuModel.FavouriteLocations, f => Assert.False(f.IsDelete));
 
+            // Deleting the shown station falls back to where the phone is now, in Hyderabad.
             List<string> alerts = AlertsShown();
+            DeviceState.Location = ParseLocation("17.45,78.47");
             LongPress(Card("Chennai"));
             Tap(Find<StackLayout>(Card("Chennai"), s => s.GestureRecognizers.Any()));
-            Phone.Settle(() => Phone.MainViewModel.TitleLabel == "Bengaluru" && !OpenPopups.Any());
+            Phone.Settle(() => Phone.MainViewModel.TitleLabel == "Hyderabad" && !OpenPopups.OfType<CustomLoaderPopupPage>().Any());
             Assert.Equal(new[] { 42182 }, Store.Favourites(Device));
             Assert.Equal("New Delhi", Assert.Single(Table()).StateName);
             MessagingCenter.Unsubscribe<Page, AlertArguments>(alerts, Page.AlertSignalName);

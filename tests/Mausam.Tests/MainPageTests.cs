@@ -28,8 +28,19 @@ namespace Mausam.Tests
         {
             DeviceState.LocationEnabled = false;
             LocationServices.AcceptSettingsDialog = false;
+            DeviceState.Location = null;
             Boot();
             Assert.Contains("Allow location access", Phone.Screen());
+
+            // Turned on while the phone has no fix yet: the loader closes.
+            LocationServices.AcceptSettingsDialog = true;
+            TapShownText(MainScreen, "Turn on location");
+            Phone.Settle(() => DeviceState.LocationEnabled && !OpenPopups.OfType<CustomLoaderPopupPage>().Any());
+            EndApp();
+            DeviceState.Location = ParseLocation(Mumbai);
+            DeviceState.LocationEnabled = false;
+            LocationServices.AcceptSettingsDialog = false;
+            Boot();
 
             LocationServices.AcceptSettingsDialog = true;
             TapShownText(MainScreen, "Turn on location");
@@ -158,6 +169,14 @@ namespace Mausam.Tests
             Assert.Equal(new[] { "Chennai", "Sriharikota", "Karaikal" }, Phone.MainViewModel.RadarInfoList.Select(radar => radar.RadarStation));
             Assert.Contains("VVP", screen);
             Assert.DoesNotContain("MAX (Z)", screen);
+
+            // A station without radars still loads, with no radar shown.
+            EndApp();
+            Server.Services.GetRequiredService<MausamData>().Stations.Single(s => s.Id == 43279).Radars.Clear();
+            Boot();
+            TapShownText(MainScreen, "Radar");
+            Assert.Equal("Chennai", Phone.MainViewModel.TitleLabel);
+            Assert.False(Phone.MainViewModel.DefaultRadarVisibilty || Phone.MainViewModel.RadarsDataVisibilty);
         }
 
         /// <summary>

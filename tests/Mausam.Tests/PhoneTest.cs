@@ -72,7 +72,7 @@ namespace Mausam.Tests
 
         /// <summary>
         /// The phone ends the app's process: its activities and popups go, and the app's own static
-        /// state starts over as in a new process.
+        /// state and its dependency services' shared instances start over as in a new process.
         /// </summary>
         protected static void EndApp()
         {
@@ -85,6 +85,13 @@ namespace Mausam.Tests
             foreach (KeyValuePair<FieldInfo, object> field in s_initialState)
             {
                 field.Key.SetValue(null, field.Value);
+            }
+            var dependencies = (System.Collections.IDictionary)typeof(DependencyService)
+                .GetField("DependencyImplementations", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            foreach (object dependency in dependencies.Values)
+            {
+                // A type without implementation is kept as null.
+                dependency?.GetType().GetProperty("GlobalInstance", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(dependency, null);
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();

@@ -30,7 +30,7 @@ namespace Mausam.Tests
             {
                 (2, 0, "sunnyHot"), (0, 1, "sunnywithcloudy"), (2, 2, "sunnywithcloudy_2propostion"), (2, 3, "sunnywithcloudy_2propostion"),
                 (2, 4, "sunnywithcloudy_3propostion"), (2, 5, "sunnywithcloudy_4propostion"), (2, 8, "sunnywithcloudy_4propostion"),
-                (2, 9, ""), (2, -1, ""), (3, 0, "defaultImage"), (4, 0, "haze_6"), (33, 5, "dustwhirls_12"), (62, 5, "rain_16"),
+                (2, 9, ""), (2, -1, ""), (3, 0, "sunnyHot"), (4, 0, "haze_6"), (33, 5, "dustwhirls_12"), (62, 5, "rain_16"),
                 (30, 5, "defaultImage"), (55, 5, "defaultImage"), (99, 5, "lightening_45"), (null, 0, "defaultImage"), (2, null, "defaultImage"),
             };
             foreach (var (weather, cloud, image) in cases)
@@ -48,7 +48,7 @@ namespace Mausam.Tests
             (int?, int?, string)[] cases =
             {
                 (2, 0, "currentweather_NW0"), (2, 1, "currentweather_0"), (2, 3, "currentweather_01"), (2, 4, "currentweather_02"),
-                (2, 8, "currentweather_03"), (2, 9, ""), (3, 0, " "), (4, 0, "currentweather_4"), (31, 0, "currentweather_07"),
+                (2, 8, "currentweather_03"), (2, 9, ""), (3, 0, "currentweather_NW0"), (4, 0, "currentweather_4"), (31, 0, "currentweather_07"),
                 (44, 0, "currentweather_44"), (45, 0, "currentweather_28"), (81, 0, "currentweather_65"), (63, 0, " "),
                 (97, 0, "currentweather_27"), (98, 0, "currentweather_98"), (null, 0, " "), (2, null, " "),
             };

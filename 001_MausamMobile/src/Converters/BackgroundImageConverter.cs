@@ -22,10 +22,10 @@ namespace Mausam.Mobile.Converters
                 int cloudId = viewModel.Nebulosity.Value;
                 if (!viewModel.IsAWSStation)
                 {
-                    // Weather codes below 3 pick a sunny picture graded by the cloud code. For
+                    // Weather codes up to 3 pick a sunny picture graded by the cloud code. For
                     // example, cloud 0 gives "sunnyHot" and cloud 2 or 3 gives
                     // "sunnywithcloudy_2propostion".
-                    if (weatherId < 3)
+                    if (weatherId <= 3)
                     {
                         if (cloudId == 0)
                         {

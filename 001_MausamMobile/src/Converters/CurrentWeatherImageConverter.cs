@@ -12,7 +12,7 @@ namespace Mausam.Mobile.Converters
         /// <summary>
         /// Returns a weather icon name. Unlike BackgroundImageConverter, the fallback here is a
         /// single space " ", not "defaultImage". That covers null input, a non-model value, a
-        /// missing code, AWS stations, weather code 3 and unlisted codes.
+        /// missing code, AWS stations and unlisted codes.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -28,7 +28,7 @@ namespace Mausam.Mobile.Converters
                         {
                             // Uses the same cloud grading as the background converter: 0, 1, 2–3,
                             // 4 and 5–8 each get their own icon.
-                            if (weatherId < 3)
+                            if (weatherId <= 3)
                             {
                                 if (cloudId == 0)
                                 {
@@ -61,8 +61,8 @@ namespace Mausam.Mobile.Converters
                             {
                                 // Lists are tested top to bottom and the first one holding the
                                 // code wins. For example, 31 returns "currentweather_07" and 58
-                                // returns "currentweather_20". Codes in no list, such as 35, 55 or
-                                // 63, fall through to " ".
+                                // returns "currentweather_20". Codes in no list, such as 55 or 63,
+                                // fall through to " ".
                                 if (weatherId == 4)
                                 {
                                     return "currentweather_4";
@@ -147,7 +147,7 @@ namespace Mausam.Mobile.Converters
                                     // which reach "currentweather_44" further down.
                                     return "currentweather_28";
                                 }
-                                else if (weatherId == 33 || weatherId == 34 || weatherId == 45)
+                                else if (weatherId == 33 || weatherId == 34 || weatherId == 35)
                                 {
                                     return "currentweather_33";
                                 }

@@ -48,7 +48,7 @@ namespace Mausam.Mobile.Effects
         /// </summary>
         /// <param name="view">View.</param>
         /// <param name="value">alignment.</param>
-        public static void SetHorizontalTextAlignment(BindableObject view, bool value)
+        public static void SetHorizontalTextAlignment(BindableObject view, TextAlignment value)
         {
             view.SetValue(HorizontalTextAlignmentProperty, value);
         }

@@ -19,9 +19,9 @@ namespace Mausam.Mobile.GlobalHelpers
                 // Low accuracy with a 3-second timeout favours a fast answer over precision.
                 GeolocationRequest request = new GeolocationRequest(GeolocationAccuracy.Low, TimeSpan.FromSeconds(3));
 
-                // A completed task is reused, so later calls return the same cached location until
-                // a failure clears it.
-                if (getLocationTask == null)
+                // Only a lookup still running is shared; once it has completed, the next call
+                // starts a new one, so a later call reads the current location.
+                if (getLocationTask == null || getLocationTask.IsCompleted)
                 {
                     getLocationTask = Geolocation.GetLocationAsync(request);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Mausam.Mobile.GlobalHelpers;
@@ -89,7 +90,8 @@ namespace Mausam.Mobile.Services
                         }
                     }
 
-                    foreach (var radarInformation in weatherInformationViewModel.RadarInformation)
+                    // A station without radars may come with no list at all.
+                    foreach (var radarInformation in weatherInformationViewModel.RadarInformation ?? new List<RadarInformationViewModel>())
                     {
                         listView.Add(new RadarInfoModel(radarInformation));
                     }

@@ -642,11 +642,15 @@ namespace Mausam.Mobile.ViewModels
                 {
                     if (!string.IsNullOrEmpty(LocationLongitude.ToString()))
                     {
-                        await GetCurrentLocationDetails(LocationLatitude.ToString(), LocationLongitude.ToString(), false);
-                        // The busy flag is cleared only after the await completes; if
-                        // GetCurrentLocationDetails throws, the flag stays set and every later
-                        // refresh is ignored.
-                        _isRefreshBusy = false;
+                        try
+                        {
+                            await GetCurrentLocationDetails(LocationLatitude.ToString(), LocationLongitude.ToString(), false);
+                        }
+                        finally
+                        {
+                            // Cleared even when the load throws, so later refreshes still run.
+                            _isRefreshBusy = false;
+                        }
                     }
                 }
             }
@@ -803,18 +807,17 @@ namespace Mausam.Mobile.ViewModels
                 }
                 WarningsVisibility = false;
                 RadarInfoList = StateWeatherDataModel.RadarInfoList;
-                // With two radars or fewer one image is shown: the first non-default one, else the
-                // first in the list. A list of three or more shows every non-default radar. An
-                // empty list throws at RadarInfoList[0]; a null list throws at the Count check in
-                // the else-if.
-                if(RadarInfoList != null && RadarInfoList.Count <= 2)
+                // With one or two radars one image is shown: the first non-default one, else the
+                // first in the list. A list of three or more shows every non-default radar. With
+                // none (an empty or null list) neither the image nor the list is shown.
+                if(RadarInfoList != null && RadarInfoList.Any() && RadarInfoList.Count <= 2)
                 {
                     var DefaultRadarVisiblility = RadarInfoList.Where(W => W.IsDefault == false).FirstOrDefault();
                     RadarInfoModel = DefaultRadarVisiblility == null ? RadarInfoList[0] : DefaultRadarVisiblility;
                     DefaultRadarVisibilty = true;
                     RadarsDataVisibilty = false;
                 }
-                else if(RadarInfoList.Count >= 3)
+                else if(RadarInfoList != null && RadarInfoList.Count >= 3)
                 {
                     var DefaultFalse = StateWeatherDataModel.RadarInfoList.Where(W => W.IsDefault == false);
                     RadarInfoList = new ObservableCollection<RadarInfoModel>(DefaultFalse);
@@ -823,8 +826,8 @@ namespace Mausam.Mobile.ViewModels
                 }
                 else
                 {
-                    RadarInfoModel = RadarInfoList[0];
-                    DefaultRadarVisibilty = true;
+                    RadarInfoModel = RadarInfoList?.FirstOrDefault();
+                    DefaultRadarVisibilty = RadarInfoModel != null;
                     RadarsDataVisibilty = false;
                 }
 
@@ -856,20 +859,20 @@ namespace Mausam.Mobile.ViewModels
                 if (result.Result.WarningMessageList != null && result.Result.WarningMessageList.Any())
                 {
                     WarningWeatherMessagePopupData = result.Result.WarningMessageList;
-                    // WarningMessage is overwritten on each pass, so it ends holding only the last
-                    // message followed by a newline.
+                    // WarningMessage holds every message, each followed by a newline.
+                    WarningMessage = string.Empty;
                     WarningWeatherMessagePopupData.ForEach(WD =>
                     {
-                        WarningMessage = WD.Message + "\n";
+                        WarningMessage += WD.Message + "\n";
                     });
                     WarningData = WarningWeatherMessagePopupData[0];
                     var NavParameters = new NavigationParameters
                     {
                         { "weatherData", WarningWeatherMessagePopupData }
                     };
-                    // Only the first message's Nowararning value decides whether the popup opens,
-                    // and .Value throws if it is null.
-                    if (WarningWeatherMessagePopupData[0].Nowararning.Value)
+                    // Only the first message's Nowararning value decides whether the popup opens; a
+                    // null value opens none.
+                    if (WarningWeatherMessagePopupData[0].Nowararning == true)
                     {
                         Nowararning = true;
                         await PopupPageNavigationService.NavigateAsync(GlobalConstants.NavigationDailyWeatherPopupPage, NavParameters);
@@ -1446,12 +1449,12 @@ namespace Mausam.Mobile.ViewModels
                         return;
                     }
                 }
-                // The permission message shows only on iOS without when-in-use permission; in
-                // other null-location cases the loader stays open.
+                // The loader closes in every null-location case; the permission message shows only
+                // on iOS without when-in-use permission.
                 var IsToShowLocationEnableMessageValue = Device.RuntimePlatform == "iOS" && await Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>() != PermissionStatus.Granted;
+                await DismissLoader();
                 if (IsToShowLocationEnableMessageValue)
                 {
-                    await DismissLoader();
                     IsToShowLocationEnableMessage = false;
                     PermissionMessageVisibility = true;
                 }

@@ -527,10 +527,10 @@ namespace Mausam.Mobile.ViewModels
                 // Saved so the choice survives an app restart.
                 await Application.Current.SavePropertiesAsync();
 
-                // Going back to root and the absolute navigation run at the same time; the
-                // absolute path resets the stack to the master page with the main page inside it.
-                await Task.WhenAll(_navigationService.GoBackToRootAsync(),
-                                  NavigationService.NavigateAsync($"/{GlobalConstants.NavigationMasterPage}/mainpage"));
+                // Going back to root finishes before the absolute navigation starts; the absolute
+                // path resets the stack to the master page with the main page inside it.
+                await _navigationService.GoBackToRootAsync();
+                await NavigationService.NavigateAsync($"/{GlobalConstants.NavigationMasterPage}/mainpage");
                 // The cached search results are cleared, since they were loaded in the earlier
                 // language.
                 Singleton.Instanance.SearchLocationsList = null;

@@ -69,10 +69,10 @@ namespace Mausam.Mobile.Droid.Dependencies
                     // the same.
                     var filePath = Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).ToString(), fileName);
                     (sender as WebClient).QueryString.Add("filePath", filePath);
-                    SaveImageFromByte(imgByte, filePath);
+                    bool saved = SaveImageFromByte(imgByte, filePath);
                     // Passing the WebClient as sender lets handlers read "fileName" and "filePath"
                     // from its QueryString. The failure paths pass this instead.
-                    OnFileDownloaded(sender, new DownloadEventArgs(true));
+                    OnFileDownloaded(sender, new DownloadEventArgs(saved));
                 }
             }
         }
@@ -87,9 +87,9 @@ namespace Mausam.Mobile.Droid.Dependencies
 
         /// <summary>
         /// Writes the bytes, then broadcasts a media scan so the gallery lists the file. Errors are
-        /// only logged, so the caller still raises success.
+        /// logged and false is returned, so the caller reports the failure.
         /// </summary>
-        public void SaveImageFromByte(byte[] imageByte, string fileName)
+        public bool SaveImageFromByte(byte[] imageByte, string fileName)
         {
             try
             {
@@ -99,10 +99,12 @@ namespace Mausam.Mobile.Droid.Dependencies
                 mediaScanIntent.SetData(Android.Net.Uri.FromFile(new Java.IO.File(filepath)));
                 // CurrentContext is the current foreground activity.
                 CurrentContext.SendBroadcast(mediaScanIntent);
+                return true;
             }
             catch (Exception ex)
             {
                 ErrorHelper.Write(ex);
+                return false;
             }
         }
 

@@ -87,6 +87,8 @@ namespace Mausam.Mobile.Droid.Dependencies
 
                 LocationSettingsResult result = await LocationServices.SettingsApi
                    .CheckLocationSettingsAsync(googleApiClient, builder.Build());
+                // The client is needed for the check only; the resolution below goes without it.
+                googleApiClient.Disconnect();
                 if (result != null && result.Status.StatusCode == 6)//LocationSettingsStatusCodes.ResolutionRequired
                 {
                     OnLocationAcceptResult = OnLocationResult;

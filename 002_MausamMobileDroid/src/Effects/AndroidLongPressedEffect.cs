@@ -64,6 +64,7 @@ namespace Mausam.Mobile.Droid.Effects
                 if (Control != null)
                 {
                     Control.LongClickable = true;
+                    Control.Click -= Control_Click;
                     Control.LongClick -= Control_LongClick;
                 }
                 else

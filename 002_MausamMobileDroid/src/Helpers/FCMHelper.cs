@@ -115,8 +115,10 @@ namespace Mausam.Mobile.Droid.Helpers
                     activity.AddCategory(Intent.CategoryLauncher);
                     activity.PutExtra("isFromNotification", true);
                     activity.PutExtra("data", JsonConvert.SerializeObject(notificationMessage));
-                    // OneShot lets this pending intent be used only once.
-                    var pendingIntent = PendingIntent.GetActivity(this, 1, activity, PendingIntentFlags.OneShot);
+                    // OneShot lets this pending intent be used only once. A request code of its own
+                    // keeps Android from handing back an earlier message's pending intent, whose
+                    // intent differs only in its extras.
+                    var pendingIntent = PendingIntent.GetActivity(this, new Random().Next(), activity, PendingIntentFlags.OneShot);
                     var bigTextStyle = new Notification.BigTextStyle();
                     bigTextStyle.BigText(notificationMessage.Message);
                     if (Build.VERSION.SdkInt >= BuildVersionCodes.O)

@@ -113,16 +113,15 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                 SetLoaderVisible(widgetView);
                 RegisterClicks(context, widgetView);
                 await SetTextViewText(widgetView,context);
+                // The loader is hidden before the push, so the pushed view shows the refresh icon.
+                SetLoaderInvisible(widgetView);
                 if (isWidgetUpdated)
                 {
-                    // Pushed here, before the loader is hidden, so the pushed view still shows the
-                    // loader, not the refresh icon.
                     AppWidgetManager.GetInstance(context).UpdateAppWidget(
                    new ComponentName(context, Java.Lang.Class.FromType(typeof(Widget_White_Provider)).Name),
                    widgetView);
 
                 }
-                SetLoaderInvisible(widgetView);
                 return widgetView;
             }
             catch (Exception ex)
@@ -155,6 +154,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                 SQLiteConnection _sqldb = new SQLiteConnection(dBFilePath.GetDBFilePath(AndroidConstants.DbName));
                 // Reads the single saved location stored under key 0 (null when none is saved).
                 var location = _sqldb.Find<LocationsData>(0);
+                _sqldb.Close();
                 if (location != null)
                 {
                     if (location.Language == null)
@@ -242,9 +242,9 @@ namespace Mausam.Mobile.Droid.WidgetHelper
 
                         if (currentweathermodel.IsAWSStation == false)
                         {
-                            // Weather codes below 3 are drawn from the cloud value alone: for
+                            // Weather codes up to 3 are drawn from the cloud value alone: for
                             // example, Nebulosity 4 gives n03h.
-                            if (n < 3)
+                            if (n <= 3)
                             {
                                 if (t == 0)
                                 {
@@ -363,7 +363,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                                 {
                                     ImageResource = Resource.Drawable.n23h;
                                 }
-                                else if (n == 33 || n == 34 || n == 45)
+                                else if (n == 33 || n == 34 || n == 35)
                                 {
                                     ImageResource = Resource.Drawable.n24h;
                                 }

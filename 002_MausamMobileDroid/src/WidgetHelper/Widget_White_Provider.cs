@@ -75,11 +75,11 @@ namespace Mausam.Mobile.Droid.WidgetHelper
             {
                 try
                 {
-                    // The timer refreshes only after a load has succeeded, so a failed load keeps
-                    // it idle until something else succeeds.
+                    // Every tick loads again; only a load that succeeded is pushed, so a failed one
+                    // keeps the widget as it was until a later tick succeeds.
+                    RemoteViews widgetView = await WidgetData.BuildRemoteViews(Android.App.Application.Context);
                     if (WidgetData.isWidgetUpdated)
                     {
-                        RemoteViews widgetView = await WidgetData.BuildRemoteViews(Android.App.Application.Context);
                         ComponentName thisWidget = new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(Widget_White_Provider)).Name);
                         AppWidgetManager.GetInstance(Android.App.Application.Context).UpdateAppWidget(thisWidget, widgetView);
                     }
@@ -144,15 +144,18 @@ namespace Mausam.Mobile.Droid.WidgetHelper
             }
         }
 
-        // Unlike the other paths, this pushes even a failed or null build, which can overwrite the
-        // current widget content.
+        // Like the other paths, only a build whose data loaded is pushed, so a failed or null
+        // build leaves the current widget content.
         public async System.Threading.Tasks.Task UpdateData(string token = null)
         {
             ComponentName thisWidget = new ComponentName(_context, Java.Lang.Class.FromType(typeof(Widget_White_Provider)).Name);
 
             AppWidgetManager manager = AppWidgetManager.GetInstance(_context);
             RemoteViews widgetView = await WidgetData.BuildRemoteViews(_context);
-            manager.UpdateAppWidget(thisWidget, widgetView);
+            if (WidgetData.isWidgetUpdated)
+            {
+                manager.UpdateAppWidget(thisWidget, widgetView);
+            }
         }
     }
 }

@@ -33,8 +33,8 @@ namespace Mausam.Mobile.Services.Database
         {
             try
             {
-                // If getting the path or opening the file fails, the error is only logged, and
-                // Init then throws because the connection is still null.
+                // If getting the path or opening the file fails, the error is logged and thrown on
+                // to the caller.
                 var dbFilePath = DependencyService.Get<IDBFilePath>().GetDBFilePath(GlobalConstants.DbName);
 
                 if (_connection == null)
@@ -45,6 +45,7 @@ namespace Mausam.Mobile.Services.Database
             catch (Exception ex)
             {
                 ErrorHelper.Write(ex);
+                throw;
             }
             Init();
         }

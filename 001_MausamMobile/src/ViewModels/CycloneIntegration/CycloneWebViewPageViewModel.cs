@@ -68,8 +68,8 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
             // The bulletin load is started without awaiting it, so NationalBulletin stays null
             // until the service answers, and stays null when the call fails.
             CycloneData();
-            // Each instance adds a handler to the shared downloader and none is removed here, so
-            // earlier instances keep receiving download events.
+            // Each instance adds a handler to the shared downloader; OnBackClicked removes it when
+            // the page closes, so earlier instances receive no later download events.
             downloader.OnFileDownloaded += OnFileDownloaded;
         }
         /// <summary>
@@ -143,6 +143,7 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
              // The flag is set before going back so the previous page can tell the user is
              // returning from the cyclone screen.
              GlobalConstants.IsFromCyclone = true;
+            downloader.OnFileDownloaded -= OnFileDownloaded;
             _navigationService.GoBackAsync();
         }
         /// <summary>
@@ -245,8 +246,9 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
                     }
                 }
             }
-            catch (OperationCanceledException ex)
+            catch (Exception ex)
             {
+                // Also a tap before the bulletins have loaded, or with none to download.
                 ErrorHelper.Write(ex);
             }
 

@@ -28,6 +28,10 @@ namespace Android.Gms.Common.Apis
         {
         }
 
+        public void Disconnect()
+        {
+        }
+
         public sealed class Builder
         {
             public Builder(Context context)
