@@ -826,8 +826,8 @@ namespace Mausam.Mobile.ViewModels
                 }
                 else
                 {
-                    RadarInfoModel = RadarInfoList?.FirstOrDefault();
-                    DefaultRadarVisibilty = RadarInfoModel != null;
+                    RadarInfoModel = null;
+                    DefaultRadarVisibilty = false;
                     RadarsDataVisibilty = false;
                 }
 
