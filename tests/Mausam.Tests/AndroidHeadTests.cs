@@ -108,6 +108,13 @@ namespace Mausam.Tests
             Phone.Settle();
             Phone.Settle(() => WidgetText(id, Id.txt_weather_state) == "New Delhi");
             Assert.Equal(Drawable.n05h, AppWidgetManager.HomeScreen[id].Images[Id.image_weather_layer]);
+
+            // Started again offline, the app hands the widget its "No internet" message.
+            EndApp();
+            DeviceState.Online = false;
+            Boot();
+            Phone.Settle(() => WidgetText(id, Id.txt_msg) == DroidResources.Label_NoInternet);
+            Assert.Equal(ViewStates.Visible, AppWidgetManager.HomeScreen[id].Visibilities[Id.widget_msg_view]);
         }
 
         [Fact]

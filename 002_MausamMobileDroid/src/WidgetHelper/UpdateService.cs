@@ -93,6 +93,11 @@ namespace Mausam.Mobile.Droid.WidgetHelper
         /// to push the view.
         /// </summary>
         public static bool isWidgetUpdated = false;
+        /// <summary>
+        /// Set by SetTextViewText when it drew the offline or no-location message; UpdateData
+        /// pushes that view too.
+        /// </summary>
+        public static bool isMessageShown = false;
         
         private static Android.Views.Animations.RotateAnimation rotate;
 
@@ -107,6 +112,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                 // Reset first so a failed load is never mistaken for a success from an earlier
                 // call.
                 isWidgetUpdated = false;
+                isMessageShown = false;
                 RemoteViews widgetView = new RemoteViews(context.PackageName, Resource.Layout.widget_white_layout);
                 // The loader is shown only in the local view object; it is replaced by the refresh
                 // icon before the view is returned.
@@ -204,9 +210,10 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                     else
                     {
                         // Offline: only the message panel is shown, and because isWidgetUpdated
-                        // stays false, callers do not push this view.
+                        // stays false, only UpdateData pushes this view.
                         widgetView.SetTextViewText(Resource.Id.txt_msg, AppResources.Label_NoInternet);
                         widgetView.SetViewVisibility(Resource.Id.widget_msg_view, ViewStates.Visible);
+                        isMessageShown = true;
                         return;
                     }
                 }
@@ -214,6 +221,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                 {
                     widgetView.SetTextViewText(Resource.Id.txt_msg, AppResources.Label_NoWeather);
                     widgetView.SetViewVisibility(Resource.Id.widget_msg_view, ViewStates.Visible);
+                    isMessageShown = true;
                 }
             }
             catch (Exception ex)

@@ -144,15 +144,15 @@ namespace Mausam.Mobile.Droid.WidgetHelper
             }
         }
 
-        // Like the other paths, only a build whose data loaded is pushed, so a failed or null
-        // build leaves the current widget content.
+        // Pushes a build whose data loaded and, unlike the other paths, the offline and
+        // no-location messages; a failed or null build leaves the current widget content.
         public async System.Threading.Tasks.Task UpdateData(string token = null)
         {
             ComponentName thisWidget = new ComponentName(_context, Java.Lang.Class.FromType(typeof(Widget_White_Provider)).Name);
 
             AppWidgetManager manager = AppWidgetManager.GetInstance(_context);
             RemoteViews widgetView = await WidgetData.BuildRemoteViews(_context);
-            if (WidgetData.isWidgetUpdated)
+            if (widgetView != null && (WidgetData.isWidgetUpdated || WidgetData.isMessageShown))
             {
                 manager.UpdateAppWidget(thisWidget, widgetView);
             }
