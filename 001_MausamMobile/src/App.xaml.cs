@@ -114,7 +114,7 @@ namespace Mausam.Mobile
                 }
                 // The URI begins with "/", so this navigation resets the stack with the master
                 // page as the root and the main page as the detail.
-                await NavigationService.NavigateAsync($"/{GlobalConstants.NavigationMasterPage}/index/mainpage");
+                await NavigationService.NavigateAsync($"/{GlobalConstants.NavigationMasterPage}/{GlobalConstants.NavigationRoot}/{GlobalConstants.NavigationMainPage}");
             }
             catch (Exception ex)
             {

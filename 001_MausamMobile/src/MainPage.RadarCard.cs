@@ -8,7 +8,7 @@ namespace Mausam.Mobile
 		/// <summary>
 		/// Builds one radar card per item: the panel title above a fixed-height image.
 		/// </summary>
-		object LoadDataTemplate ()
+		object CreateRadarItemView ()
 		{
 			var outerGrid = new Grid { RowSpacing = 0 };
 

@@ -43,7 +43,7 @@ namespace Mausam.Mobile
                 row.SetBinding(IsVisibleProperty, nameof(WeatherForecastModel.IsWeatherVisible));
                 return row;
             }));
-            BindableLayout.SetItemTemplate(radarList, new DataTemplate(LoadDataTemplate));
+            BindableLayout.SetItemTemplate(radarList, new DataTemplate(CreateRadarItemView));
         }
 
         protected override void OnAppearing()

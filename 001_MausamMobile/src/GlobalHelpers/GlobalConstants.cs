@@ -4,7 +4,7 @@ namespace Mausam.Mobile.GlobalHelpers
     {
         #region Public Properties
 
-        internal const string NavigationRoot = ("index");
+        internal const string NavigationRoot = "index";
         internal const string NavigationBasePage = "basepage";
         internal const string NavigationMainPage = "mainpage";
         public const string AppNamespace = "Mausam.Mobile.Effects";

@@ -19,7 +19,7 @@ namespace Mausam.Mobile.ViewModels
     /// </summary>
     public class HomePageViewModel : BasePageViewModel
     {
-        PopupPageNavigationService PopupPageNavigationService;
+        PopupPageNavigationService _popupPageNavigationService;
         IMausamServices _mausamServices;
 
         IPopupNavigation _popupNavigation;
@@ -31,7 +31,7 @@ namespace Mausam.Mobile.ViewModels
                                     IPopupNavigation popupNavigation,
                                     IMausamServices mausamServices,
                                     ILocationServices locationServices,
-                                    PopupPageNavigationService _popupPageNavigationService,
+                                    PopupPageNavigationService popupPageNavigationService,
                                    IDBService<FavouriteLocationsUI> favouriteLocations) :
             base(navigationService, pageDialogService, popupNavigation)
         {
@@ -40,7 +40,7 @@ namespace Mausam.Mobile.ViewModels
             _locationServices = locationServices;
             _pageDialogService = pageDialogService;
             _popupNavigation = popupNavigation;
-            PopupPageNavigationService = _popupPageNavigationService;
+            _popupPageNavigationService = popupPageNavigationService;
             // Runs in the constructor, so the icons and commands exist before the page binds to
             // them.
             IntializeData();
@@ -82,9 +82,7 @@ namespace Mausam.Mobile.ViewModels
             // checks can disagree on networks that have no internet access.
             if (CrossConnectivity.Current.IsConnected)
             {
-                // The cast selects PageNavigationService's NavigateAsync overload for opening the
-                // popup page by its name.
-                await ((PageNavigationService)PopupPageNavigationService).NavigateAsync(GlobalConstants.SearchLocationPopupPage);
+                await _popupPageNavigationService.NavigateAsync(GlobalConstants.SearchLocationPopupPage);
             }
             else
                 await _pageDialogService.DisplayAlertAsync(AppResources.Label_Alert, AppResources.Label_CheckConnection, AppResources.Label_OK);

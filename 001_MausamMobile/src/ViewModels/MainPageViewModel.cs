@@ -33,7 +33,7 @@ namespace Mausam.Mobile.ViewModels
 {
     public class MainPageViewModel : BasePageViewModel
     {
-        PopupPageNavigationService PopupPageNavigationService;
+        PopupPageNavigationService _popupPageNavigationService;
         private readonly IMausamServices _mausamServices;
         private readonly IPopupNavigation _popupNavigation;
         private readonly ILocationServices _locationServices;
@@ -81,7 +81,7 @@ namespace Mausam.Mobile.ViewModels
         #region Constructor
 
         public MainPageViewModel(INavigationService navigationService, IPageDialogService pageDialogService
-            , IPopupNavigation popupNavigation, IMausamServices mausamServices, ILocationServices locationServices, PopupPageNavigationService _popupPageNavigationService, IDBService<FavouriteLocationsUI> favouriteLocations) : base(navigationService, pageDialogService, popupNavigation)
+            , IPopupNavigation popupNavigation, IMausamServices mausamServices, ILocationServices locationServices, PopupPageNavigationService popupPageNavigationService, IDBService<FavouriteLocationsUI> favouriteLocations) : base(navigationService, pageDialogService, popupNavigation)
         {
             _favouriteLocations = favouriteLocations;
             _mausamServices = mausamServices;
@@ -89,7 +89,7 @@ namespace Mausam.Mobile.ViewModels
             _pageDialogService = pageDialogService;
             _popupNavigation = popupNavigation;
 
-            PopupPageNavigationService = _popupPageNavigationService;
+            _popupPageNavigationService = popupPageNavigationService;
             // CheckIn is queued on the main thread and runs after the constructor has returned and
             // IntializeData has run; its failures are only logged.
             Device.BeginInvokeOnMainThread(async () =>
@@ -558,7 +558,8 @@ namespace Mausam.Mobile.ViewModels
                 {
                     { "radarData", radarInfoModel }
                 };
-                await PopupPageNavigationService.NavigateAsync(GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
+                await _popupPageNavigationService.NavigateAsync(
+GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
             }
         }
 
@@ -761,10 +762,10 @@ namespace Mausam.Mobile.ViewModels
             // The numeric coordinates update only when both strings parse; otherwise the previous
             // values stay and are reused by refresh and favourites, while the global string values
             // below still take the raw input.
-            if (float.TryParse(latitude, out var lat1) && float.TryParse(longitude, out var long1))
+            if (float.TryParse(latitude, out var parsedLatitude) && float.TryParse(longitude, out var parsedLongitude))
             {
-                LocationLatitude = lat1;
-                LocationLongitude = long1;
+                LocationLatitude = parsedLatitude;
+                LocationLongitude = parsedLongitude;
             }
             GlobalConstants.LatitudeValue = latitude;
             GlobalConstants.LongitudeValue = longitude;
@@ -775,9 +776,9 @@ namespace Mausam.Mobile.ViewModels
             // (offline, server error) has no Result.
             if(nearestlocation && result.IsSuccess && App.MausamMasterPage != null)
             {
-                var _viewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
-                if(_viewModel!=null)
-                _viewModel.CurrentLocation = result.Result.Station.StationName;
+                var masterPageViewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
+                if(masterPageViewModel!=null)
+                masterPageViewModel.CurrentLocation = result.Result.Station.StationName;
             }
             NavigationBarVisible = true;
             LeftIconSource = "menu";
@@ -795,9 +796,8 @@ namespace Mausam.Mobile.ViewModels
                 // The location is cached and the widget payload sent only after a successful
                 // response, so a failed load leaves the last good location cached.
                 SaveValuesLocally(latitude, longitude, GlobalConstants.CurrentLanguage);
-                var  weatherDataModelValues   = new LocationsModel { Language = GlobalConstants.CurrentLanguage, Latitude = LocationLatitude.ToString(), Longitude = LocationLongitude.ToString(), IsUpdate = true };
-                string serializedData       =  JsonConvert.SerializeObject(weatherDataModelValues);
-                await UpdateWidget(serializedData);
+                var  widgetLocation   = new LocationsModel { Language = GlobalConstants.CurrentLanguage, Latitude = LocationLatitude.ToString(), Longitude = LocationLongitude.ToString(), IsUpdate = true };
+                await UpdateWidget(JsonConvert.SerializeObject(widgetLocation));
                 LocationDetailsVisible = true;
                 // Today's tab is switched on only when neither forecast data nor radar is visible,
                 // so an open radar tab stays open across reloads.
@@ -812,15 +812,15 @@ namespace Mausam.Mobile.ViewModels
                 // none (an empty or null list) neither the image nor the list is shown.
                 if(RadarInfoList != null && RadarInfoList.Any() && RadarInfoList.Count <= 2)
                 {
-                    var DefaultRadarVisiblility = RadarInfoList.Where(W => W.IsDefault == false).FirstOrDefault();
-                    RadarInfoModel = DefaultRadarVisiblility == null ? RadarInfoList[0] : DefaultRadarVisiblility;
+                    var firstNonDefaultRadar = RadarInfoList.Where(W => W.IsDefault == false).FirstOrDefault();
+                    RadarInfoModel = firstNonDefaultRadar == null ? RadarInfoList[0] : firstNonDefaultRadar;
                     DefaultRadarVisibilty = true;
                     RadarsDataVisibilty = false;
                 }
                 else if(RadarInfoList != null && RadarInfoList.Count >= 3)
                 {
-                    var DefaultFalse = StateWeatherDataModel.RadarInfoList.Where(W => W.IsDefault == false);
-                    RadarInfoList = new ObservableCollection<RadarInfoModel>(DefaultFalse);
+                    var nonDefaultRadars = StateWeatherDataModel.RadarInfoList.Where(W => W.IsDefault == false);
+                    RadarInfoList = new ObservableCollection<RadarInfoModel>(nonDefaultRadars);
                     RadarsDataVisibilty = true;
                     DefaultRadarVisibilty = false;
                 }
@@ -851,7 +851,7 @@ namespace Mausam.Mobile.ViewModels
                 // The district warnings are broadcast under the same message name that this view
                 // model subscribes to for favourite taps, but with a different payload type, so
                 // the two subscriptions do not cross.
-                MessagingCenter.Send(this, "NavigationFavouriteDetail", WarningWeatherData);
+                MessagingCenter.Send(this, GlobalConstants.NavigationWarning, WarningWeatherData);
                 CheckedFavouriteLocationIcon();
                 // The loader is closed before the warning popup opens so the popup is not hidden
                 // behind it; it is closed again at the end of this method for the failure path.
@@ -875,7 +875,8 @@ namespace Mausam.Mobile.ViewModels
                     if (WarningWeatherMessagePopupData[0].Nowararning == true)
                     {
                         Nowararning = true;
-                        await PopupPageNavigationService.NavigateAsync(GlobalConstants.NavigationDailyWeatherPopupPage, NavParameters);
+                        await _popupPageNavigationService.NavigateAsync(
+GlobalConstants.NavigationDailyWeatherPopupPage, NavParameters);
                         // IsWarningPopUpShown stays true once set, which keeps the app-version
                         // check below from running after a warning popup.
                         IsWarningPopUpShown = true;
@@ -922,13 +923,12 @@ namespace Mausam.Mobile.ViewModels
         /// </summary>
         private void SaveValuesLocally(string latitude, string longitude, string currentLanguage)
         {
-            LocationsData locationsData = new LocationsData
+            Singleton.Instanance.LocationDataModel = new LocationsData
             {
                 Latitude = latitude,
                 Longitude = longitude,
                 Language = currentLanguage
             };
-            Singleton.Instanance.LocationDataModel = locationsData;
         }
         /// <summary>
         /// Load the remaining data when clicked on more label
@@ -1010,10 +1010,10 @@ namespace Mausam.Mobile.ViewModels
                 OfflineVisibility = false;
                 // A favourite passed under "homeSreen" loads that place; after a language change
                 // the last coordinates are reloaded; otherwise location detection starts.
-                var _favLocation = PageParameters["homeSreen"] as LocationModel;
-                if (_favLocation != null)
+                var homeScreenLocation = PageParameters["homeSreen"] as LocationModel;
+                if (homeScreenLocation != null)
                 {
-                    await Task.WhenAll(GetCurrentLocationDetails(_favLocation.Lattitude, _favLocation.Longitude, false), GetFavouriteLocations());
+                    await Task.WhenAll(GetCurrentLocationDetails(homeScreenLocation.Lattitude, homeScreenLocation.Longitude, false), GetFavouriteLocations());
                 }
                 else if (GlobalConstants.Languagechanged)
                 {
@@ -1081,7 +1081,7 @@ namespace Mausam.Mobile.ViewModels
         private void UnSubscribeEvents()
         {
             MessagingCenter.Unsubscribe<MasterPageViewModel, int>(this, GlobalConstants.MessageString);
-            MessagingCenter.Unsubscribe<MasterPageViewModel, FavouriteLocationsUI>(this, "NavigationFavouriteDetail");
+            MessagingCenter.Unsubscribe<MasterPageViewModel, FavouriteLocationsUI>(this, GlobalConstants.NavigationFavouriteDetail);
         }
         #endregion
 
@@ -1118,11 +1118,11 @@ namespace Mausam.Mobile.ViewModels
                         LocationNavogationIconVisible = false;
                         // The local row is inserted only when no favourite with that station
                         // exists, so a second tap does not create a duplicate.
-                        var Chekicondata = _favouriteLocations.Get().FirstOrDefault(a => a.StationId == stateWeatherDataModel.StationId);
-                        if (Chekicondata == null)
+                        var existingFavourite = _favouriteLocations.Get().FirstOrDefault(a => a.StationId == stateWeatherDataModel.StationId);
+                        if (existingFavourite == null)
                         {
 
-                            var iconData = new FavouriteLocationsUI
+                            var newFavourite = new FavouriteLocationsUI
                             {
                                 StateName = string.IsNullOrEmpty(stateWeatherDataModel.WeatherState) ? stateWeatherDataModel.CityWeatherState : stateWeatherDataModel.WeatherState,
                                 StationId = stateWeatherDataModel.StationId,
@@ -1130,14 +1130,13 @@ namespace Mausam.Mobile.ViewModels
                                 Lattitude = LocationLatitude
                             };
                             SaveValuesLocally(LocationLatitude.ToString(), LocationLongitude.ToString(), GlobalConstants.CurrentLanguage);
-                            _favouriteLocations.Insert(iconData);
+                            _favouriteLocations.Insert(newFavourite);
                             await GetFavouriteLocations();
                             NavigationFavorateDataToMenu(stateWeatherDataModel.StationId);
                         }
-                        var weatherDataModelValues = new LocationsModel { Language = GlobalConstants.CurrentLanguage, Latitude = LocationLatitude.ToString(), Longitude = LocationLongitude.ToString(), IsUpdate = true };
+                        var widgetLocation = new LocationsModel { Language = GlobalConstants.CurrentLanguage, Latitude = LocationLatitude.ToString(), Longitude = LocationLongitude.ToString(), IsUpdate = true };
 
-                        string serializedData = JsonConvert.SerializeObject(weatherDataModelValues);
-                        await UpdateWidget(serializedData);
+                        await UpdateWidget(JsonConvert.SerializeObject(widgetLocation));
                     }
                     else
                     {
@@ -1221,13 +1220,13 @@ namespace Mausam.Mobile.ViewModels
         {
             if (App.MausamMasterPage != null)
             {
-                var _viewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
+                var masterPageViewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
 
-                if (_viewModel != null)
+                if (masterPageViewModel != null)
                 {
                     // The menu method takes longitude first, so the arguments are passed in that
                     // order.
-                    _viewModel.NearestLocationData(longitude, latitude, stationName, stationId);
+                    masterPageViewModel.NearestLocationData(longitude, latitude, stationName, stationId);
                 }
             }
         }
@@ -1270,14 +1269,14 @@ namespace Mausam.Mobile.ViewModels
             await AddFavouriteLocation(StateWeatherDataModel);
         }
 
-        private void NavigationFavorateDataToMenu(int _stationId)
+        private void NavigationFavorateDataToMenu(int stationId)
         {
             if (App.MausamMasterPage != null)
             {
-                var _viewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
-                if (_viewModel != null)
+                var masterPageViewModel = App.MausamMasterPage.BindingContext as MasterPageViewModel;
+                if (masterPageViewModel != null)
                 {
-                    _viewModel.UpDateFavouriteLocations(_stationId);
+                    masterPageViewModel.UpDateFavouriteLocations(stationId);
                 }
             }
         }
@@ -1291,10 +1290,7 @@ namespace Mausam.Mobile.ViewModels
             if (!string.IsNullOrEmpty(serializedData))
             {
 
-                var jsonData = JsonConvert.DeserializeObject<NotificationMessage>(serializedData);
-
-
-                await HandleNavigation(jsonData);
+                await HandleNavigation(JsonConvert.DeserializeObject<NotificationMessage>(serializedData));
             }
         }
 
@@ -1323,7 +1319,7 @@ namespace Mausam.Mobile.ViewModels
             // Both subscriptions are added on each appearing and removed on disappearing or
             // unload, so one appear-disappear cycle leaves one handler each.
             MessagingCenter.Subscribe<MasterPageViewModel, FavouriteLocationsUI>
-                (this, "NavigationFavouriteDetail", async (arg1, favouritedetails) =>
+                (this, GlobalConstants.NavigationFavouriteDetail, async (sender, favouritedetails) =>
             {
                 if (favouritedetails != null)
                 {
@@ -1336,7 +1332,7 @@ namespace Mausam.Mobile.ViewModels
             });
 
             MessagingCenter.Subscribe<MasterPageViewModel, int>
-                (this, GlobalConstants.MessageString, async (arg1, stationId) =>
+                (this, GlobalConstants.MessageString, async (sender, stationId) =>
                 {
                     var geoloactor = CrossGeolocator.Current;
                     var favouriteList = _favouriteLocations.Get();
@@ -1421,18 +1417,17 @@ namespace Mausam.Mobile.ViewModels
                 lon = location.Longitude.ToString();
                 GlobalConstants.Latitude = location.Latitude;
                 GlobalConstants.Longitude = location.Longitude;
-                LocationsData locationsData = new LocationsData
+                Singleton.Instanance.LocationDataModel = new LocationsData
                 {
                     Latitude = location.Latitude.ToString(),
                     Longitude = location.Longitude.ToString(),
                     Language = GlobalConstants.CurrentLanguage
                 };
-                Singleton.Instanance.LocationDataModel = locationsData;
                 PermissionMessageVisibility = false;
-                var weatherDataModelValues = new LocationsModel { Language = GlobalConstants.CurrentLanguage, Latitude = location.Latitude.ToString(), Longitude = location.Longitude.ToString(), IsUpdate = true };
+                var widgetLocation = new LocationsModel { Language = GlobalConstants.CurrentLanguage, Latitude = location.Latitude.ToString(), Longitude = location.Longitude.ToString(), IsUpdate = true };
 
 
-                string serializedData = JsonConvert.SerializeObject(weatherDataModelValues);
+                string serializedData = JsonConvert.SerializeObject(widgetLocation);
                 // The detail load and the widget update run concurrently; true marks the data as
                 // device-location based.
                 await Task.WhenAll(GetCurrentLocationDetails(lat, lon, true), UpdateWidget(serializedData));

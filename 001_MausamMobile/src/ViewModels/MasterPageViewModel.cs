@@ -248,12 +248,12 @@ namespace Mausam.Mobile.ViewModels
 
         public ICommand PressAndHoldLocationCommand
         {
-            get { return new Command<FavouriteLocationsUI>((locations) => PressAndHoldLocation(locations)); }
+            get { return new Command<FavouriteLocationsUI>((location) => PressAndHoldLocation(location)); }
         }
 
         public ICommand DeleteCommand
         {
-            get { return new Command<FavouriteLocationsUI>((locations) => DeleteLocation(locations)); }
+            get { return new Command<FavouriteLocationsUI>((location) => DeleteLocation(location)); }
         }
 
         public ICommand CancelDeleteCommand
@@ -356,7 +356,7 @@ namespace Mausam.Mobile.ViewModels
             // The key matches the one used for the warnings message in SubscribeEvents, but the
             // sender and argument types differ, so the two subscriptions do not receive each
             // other's messages.
-            MessagingCenter.Send<MasterPageViewModel, FavouriteLocationsUI>(this, "NavigationFavouriteDetail", location);
+            MessagingCenter.Send<MasterPageViewModel, FavouriteLocationsUI>(this, GlobalConstants.NavigationFavouriteDetail, location);
         }
 
         /// <summary>
@@ -376,19 +376,19 @@ namespace Mausam.Mobile.ViewModels
         /// <summary>
         /// Deletes the location.
         /// </summary>
-        /// <param name="locations">Locations.</param>
-        private async void DeleteLocation(FavouriteLocationsUI locations)
+        /// <param name="location">Location.</param>
+        private async void DeleteLocation(FavouriteLocationsUI location)
         {
             ShowLoader();
             // StationId is nullable; .Value throws if a saved place has no station id.
-            var result = await _locationsServices.RemoveUserFavouriteLocation(locations.StationId.Value, GlobalConstants.DeviceId);
+            var result = await _locationsServices.RemoveUserFavouriteLocation(location.StationId.Value, GlobalConstants.DeviceId);
 
             if (result.IsSuccess == true)
             {
                 // The local copy is only removed after the server confirms, so a failed call
                 // leaves both lists as they were.
-                _favouriteLocationsUI?.Delete(locations);
-                FavouriteLocations.Remove(locations);
+                _favouriteLocationsUI?.Delete(location);
+                FavouriteLocations.Remove(location);
 
                 IsDeleteSelected = false;
                 IsDeleteMsgVisible = !IsDeleteSelected;
@@ -406,13 +406,13 @@ namespace Mausam.Mobile.ViewModels
                 }
                 // Awaited, so the deletion message below is sent only after the user dismisses the
                 // alert.
-                await _pageDialogService.DisplayAlertAsync(string.Empty, string.Format(AppResources.Label_DeletedSucessFully, locations.StateName),
+                await _pageDialogService.DisplayAlertAsync(string.Empty, string.Format(AppResources.Label_DeletedSucessFully, location.StateName),
                                               AppResources.Label_OK);
                 try
                 {
                     // Sends the removed station id so listeners can drop it too. A failing handler
                     // is logged so the loader is still dismissed.
-                    MessagingCenter.Send(this, GlobalConstants.MessageString, locations.StationId.Value);
+                    MessagingCenter.Send(this, GlobalConstants.MessageString, location.StationId.Value);
                 }
                 catch (Exception exc)
                 {
@@ -442,14 +442,14 @@ namespace Mausam.Mobile.ViewModels
         /// <summary>
         /// Shows the delete option on all locations, or opens the location on single click
         /// </summary>
-        /// <param name="locations"></param>
+        /// <param name="location"></param>
 
-        private void PressAndHoldLocation(FavouriteLocationsUI locations)
+        private void PressAndHoldLocation(FavouriteLocationsUI location)
         {
             // When single-click mode is on, a press opens the place in the same way as a tap.
             if (GlobalConstants.IsSingleClick)
             {
-                NavigateToHomeScreenCommand.Execute(locations);
+                NavigateToHomeScreenCommand.Execute(location);
                 return;
             }
             IsDeleteSelected = true;
@@ -468,11 +468,11 @@ namespace Mausam.Mobile.ViewModels
             var languageitems = new ObservableCollection<PopupItem>();
             // Marks the stored preferred language. Flags that are already set are left as they
             // are.
-            languagesList.ForEach(L =>
+            languagesList.ForEach(language =>
             {
-                if (L.LanguageShortCode.Equals(Singleton.Instanance.UserDetailsModel.PreferredLanguage))
+                if (language.LanguageShortCode.Equals(Singleton.Instanance.UserDetailsModel.PreferredLanguage))
                 {
-                    L.IsSelected = true;
+                    language.IsSelected = true;
                 }
             });
             foreach (var item in languagesList)
@@ -483,23 +483,23 @@ namespace Mausam.Mobile.ViewModels
             // This sorted copy is built but the popup below is given languagesList.
             languageitems = new ObservableCollection<PopupItem>(languageitems.OrderBy(a => a.Title));
             await _popupNavigation.PushAsync(new SingleSelectPopupPage(languagesList,
-                AppResources.Label_SelectLanguage, OnItemTypeSelected));
+                AppResources.Label_SelectLanguage, OnLanguageSelected));
         }
 
         /// <summary>
         /// Callback from the single-select popup. It applies the chosen language to resources, the
         /// platform locale and stored app properties, then rebuilds navigation from the root.
         /// </summary>
-        private async void OnItemTypeSelected(ObservableCollection<PopupItem> popupItems)
+        private async void OnLanguageSelected(ObservableCollection<PopupItem> popupItems)
         {
             // The popup is closed before the new list is read, so it is gone before the pages are
             // rebuilt.
             await _popupNavigation.PopAsync();
             languagesList = popupItems;
-            var selectedItem = languagesList.FirstOrDefault(P => P.IsSelected);
+            var selectedItem = languagesList.FirstOrDefault(item => item.IsSelected);
             if (selectedItem != null)
             {
-                var currentItem = languagesList.FirstOrDefault(CT => CT.LanguageShortCode == selectedItem.LanguageShortCode);
+                var currentItem = languagesList.FirstOrDefault(item => item.LanguageShortCode == selectedItem.LanguageShortCode);
                 // currentItem comes from the same list by short code, so it is never null once
                 // selectedItem is found.
                 currentItem.IsSelected = true;
@@ -530,7 +530,7 @@ namespace Mausam.Mobile.ViewModels
                 // Going back to root finishes before the absolute navigation starts; the absolute
                 // path resets the stack to the master page with the main page inside it.
                 await _navigationService.GoBackToRootAsync();
-                await NavigationService.NavigateAsync($"/{GlobalConstants.NavigationMasterPage}/mainpage");
+                await NavigationService.NavigateAsync($"/{GlobalConstants.NavigationMasterPage}/{GlobalConstants.NavigationMainPage}");
                 // The cached search results are cleared, since they were loaded in the earlier
                 // language.
                 Singleton.Instanance.SearchLocationsList = null;
@@ -581,8 +581,8 @@ namespace Mausam.Mobile.ViewModels
         /// <summary>
         /// Whenever Navigation Happens this Method pass the SelectedFavourite ID which refresh the List based on selection
         /// </summary>
-        /// <param name="_stationId"></param>
-        public void UpDateFavouriteLocations(int _stationId)
+        /// <param name="stationId"></param>
+        public void UpDateFavouriteLocations(int stationId)
         {
             IsDeleteSelected = false;
             if (_favouriteLocationsUI != null)
@@ -592,7 +592,7 @@ namespace Mausam.Mobile.ViewModels
                 FavouriteLocations.ForEach(a =>
                 {
                     // StationId is nullable, so Equals compares it boxed; a null id never matches.
-                    if (a.StationId.Equals(_stationId))
+                    if (a.StationId.Equals(stationId))
                         a.CurrentSelectedLocation = true;
                     else
                         a.CurrentSelectedLocation = false;
@@ -600,7 +600,7 @@ namespace Mausam.Mobile.ViewModels
             }
             // The nearest-location entry gets the selected border only when it is visible and its
             // station matches.
-            if (FavouriteLocationsUI != null && NearestLocationVisibility && FavouriteLocationsUI.StationId == _stationId)
+            if (FavouriteLocationsUI != null && NearestLocationVisibility && FavouriteLocationsUI.StationId == stationId)
                 SelectedItemBorderColor = true;
 
             else
@@ -648,16 +648,16 @@ namespace Mausam.Mobile.ViewModels
         /// <summary>
         /// Assigns the Nearest Location Data
         /// </summary>
-        /// <param name="_longitude"></param>
-        /// <param name="_latitude"></param>
-        /// <param name="_statename"></param>
-        /// <param name="_statioId"></param>
-        public void NearestLocationData(float _longitude, float _latitude, string _statename, int _statioId)
+        /// <param name="longitude"></param>
+        /// <param name="latitude"></param>
+        /// <param name="stationName"></param>
+        /// <param name="stationId"></param>
+        public void NearestLocationData(float longitude, float latitude, string stationName, int stationId)
         {
-            FavouriteLocationsUI.StateName = _statename;
-            FavouriteLocationsUI.Longitude = _longitude;
-            FavouriteLocationsUI.Lattitude = _latitude;
-            FavouriteLocationsUI.StationId = FavouriteLocationId = _statioId;
+            FavouriteLocationsUI.StateName = stationName;
+            FavouriteLocationsUI.Longitude = longitude;
+            FavouriteLocationsUI.Lattitude = latitude;
+            FavouriteLocationsUI.StationId = FavouriteLocationId = stationId;
         }
         public void OnViewDisAppearing()
         {
@@ -673,7 +673,7 @@ namespace Mausam.Mobile.ViewModels
         {
             // Warnings come from MainPageViewModel. Subscribing again without unsubscribing first
             // would add a second handler, so appear and disappear must stay paired.
-            MessagingCenter.Subscribe<MainPageViewModel, ObservableCollection<DistrictWarningModel>>(this, "NavigationFavouriteDetail", async (arg1, warningList) =>
+            MessagingCenter.Subscribe<MainPageViewModel, ObservableCollection<DistrictWarningModel>>(this, GlobalConstants.NavigationWarning, async (sender, warningList) =>
             {
                 // The district name is taken from the first warning. A null or empty list clears
                 // the name and shows the empty label, but leaves the earlier warnings in place.
@@ -693,9 +693,9 @@ namespace Mausam.Mobile.ViewModels
         }
         private void UnSubscribeEvents()
         {
-            MessagingCenter.Unsubscribe<MainPageViewModel, ObservableCollection<DistrictWarningModel>>(this, "NavigationFavouriteDetail");
+            MessagingCenter.Unsubscribe<MainPageViewModel, ObservableCollection<DistrictWarningModel>>(this, GlobalConstants.NavigationWarning);
             // No subscription to this sender and argument type is made in this class.
-            MessagingCenter.Unsubscribe<MasterPageViewModel, FavouriteLocationsUI>(this, "NavigationFavouriteDetail");
+            MessagingCenter.Unsubscribe<MasterPageViewModel, FavouriteLocationsUI>(this, GlobalConstants.NavigationFavouriteDetail);
         }
         #endregion
     }

@@ -5,12 +5,12 @@ namespace Mausam.Mobile.Views
 
     public partial class MasterPage : MasterDetailPage
     {
-        #region LoadDataTemplate
+        #region CreateFavouriteLocationCard
         /// <summary>
         /// Builds one favourite-location card: a frame holding a one-row grid of location icon,
         /// place name and a remove icon shown only in delete mode.
         /// </summary>
-        object LoadDataTemplate()
+        object CreateFavouriteLocationCard()
         {
             var frame = new Frame
             {

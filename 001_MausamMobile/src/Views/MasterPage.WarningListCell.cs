@@ -100,7 +100,7 @@ namespace Mausam.Mobile.Views
                 Padding = new Thickness(0, 5)
             };
             Grid.SetRow(messageFrame, 1);
-            // The band colour and the text colour (104) both come from ColorCode, so that each
+            // The band colour and the text colour both come from ColorCode, so that each
             // severity's text stays readable on its band.
             messageFrame.SetBinding(VisualElement.BackgroundColorProperty,
                 new Binding("ColorCode", converter: warningListMessageBackgroundColorConverter));

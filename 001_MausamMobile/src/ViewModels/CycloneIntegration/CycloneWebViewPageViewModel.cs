@@ -43,7 +43,7 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
         /// Set after all downloads are queued and cleared by the first saved file, so only one
         /// alert and one notification appear for a batch.
         /// </summary>
-        bool IsDownloadCompleted;
+        bool IsDownloadStarted;
 
         /// <summary>
         /// Private objects to use it in this class.
@@ -67,7 +67,7 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
             IsCyclone = true;
             // The bulletin load is started without awaiting it, so NationalBulletin stays null
             // until the service answers, and stays null when the call fails.
-            CycloneData();
+            LoadNationalBulletin();
             // Each instance adds a handler to the shared downloader; OnBackClicked removes it when
             // the page closes, so earlier instances receive no later download events.
             downloader.OnFileDownloaded += OnFileDownloaded;
@@ -218,29 +218,29 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
                 ShowLoader();
                 // Only storage permission is asked for, since the bulletins are saved to the
                 // device folder.
-                List<Permission> p = new List<Permission> { Plugin.Permissions.Abstractions.Permission.Storage };
-                if (await AppPermissions.GetPermissions(p))
+                List<Permission> permissions = new List<Permission> { Plugin.Permissions.Abstractions.Permission.Storage };
+                if (await AppPermissions.GetPermissions(permissions))
                 {
 
                     var weblink = NationalBulletin[BulletinPosition];
                     // Every bulletin in the list is downloaded, not only the one at
                     // BulletinPosition.
-                    foreach (var link in NationalBulletin)
+                    foreach (var bulletin in NationalBulletin)
                     {
-                        downloader.DownloadFile(link.ImageURL, GlobalConstants.MausamFolderName);
+                        downloader.DownloadFile(bulletin.ImageURL, GlobalConstants.MausamFolderName);
                     }
                     // This is set right after the downloads are started, not when they finish, so
                     // the first saved file to arrive raises the alert.
-                    IsDownloadCompleted = true;
+                    IsDownloadStarted = true;
                 }
                 else
                 {
                     // When the permission is refused the user may retry; OK asks again through a
                     // recursive call, and each retry shows the loader again.
-                    var promiseKeepAwaiting = await _pageDialogService.DisplayAlertAsync(AppResources.mausamLbl, AppResources.Label_PermissionMsg,
+                    var askAgain = await _pageDialogService.DisplayAlertAsync(AppResources.mausamLbl, AppResources.Label_PermissionMsg,
                         AppResources.Label_OK, AppResources.Label_Cancel);
 
-                    if (promiseKeepAwaiting)
+                    if (askAgain)
                     {
                         await StartDownloadAsync();
                     }
@@ -272,15 +272,14 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
             // only for the first saved file of a batch.
             if (e.FileSaved)
             {
-                if (IsDownloadCompleted)
+                if (IsDownloadStarted)
                 {
-                    IsDownloadCompleted = false;
+                    IsDownloadStarted = false;
                     Application.Current.MainPage.DisplayAlert(AppResources.mausamLbl, AppResources.Label_Save, AppResources.Label_OK);
                     // The sender is cast to WebClient, so the downloader must raise this event
                     // with the WebClient as sender and the saved path in its "filePath" query
                     // string entry.
-                    WebClient wb = (WebClient)sender;
-                    string filePath = wb.QueryString["filePath"];
+                    string filePath = ((WebClient)sender).QueryString["filePath"];
                     // A fixed notification id of 100 means each later notification replaces the
                     // earlier one instead of adding another.
                     var notification = new NotificationRequest
@@ -300,7 +299,7 @@ namespace Mausam.Mobile.ViewModels.CycloneIntegration
             }
         }
 
-        private async void CycloneData()
+        private async void LoadNationalBulletin()
         {
             var cycloneData = await _cycloneServices.GetNationalBulletin();
             if (cycloneData.IsSuccess)

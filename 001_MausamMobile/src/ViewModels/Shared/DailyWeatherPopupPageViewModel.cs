@@ -100,7 +100,7 @@ namespace Mausam.Mobile.ViewModels.Shared
             _popupNavigation.PopAsync();
             // The version check only runs when the app's root is a MasterDetailPage whose detail
             // is a NavigationPage showing the main page; any other layout skips it silently.
-            if(Application.Current.MainPage is MasterDetailPage MasterDetailPage && MasterDetailPage.Detail is NavigationPage navigationPage)
+            if(Application.Current.MainPage is MasterDetailPage masterDetailPage && masterDetailPage.Detail is NavigationPage navigationPage)
             {
                 if (navigationPage.CurrentPage.BindingContext is MainPageViewModel mainPageViewModel)
                 {
@@ -132,7 +132,7 @@ namespace Mausam.Mobile.ViewModels.Shared
                 {
                     // With several warnings the messages are joined with a blank line between
                     // them, so two warnings "A" and "B" show as "A\n\nB".
-                    WarningMessage = string.Join("\n\n", WarningModel.Select(WD => WD.Message));
+                    WarningMessage = string.Join("\n\n", WarningModel.Select(warning => warning.Message));
                 }
             }
         }

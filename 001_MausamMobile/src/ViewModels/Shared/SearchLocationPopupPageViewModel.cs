@@ -30,9 +30,9 @@ namespace Mausam.Mobile.ViewModels.Shared
         /// Popup navigation member object.
         /// </summary>
         private IPopupNavigation _popupNavigation;
-        private ILocationServices locationServices;
+        private ILocationServices _locationServices;
         private IMausamServices _mausamServices;
-        PopupPageNavigationService PopupPageNavigationService;
+        PopupPageNavigationService _popupPageNavigationService;
 
         /// <summary>
         /// Private observable collection objects to hold search location data.
@@ -50,18 +50,18 @@ namespace Mausam.Mobile.ViewModels.Shared
         /// <param name="navigationService"></param>
         /// <param name="popupNavigation"></param>
         /// <param name="pageDialogService"></param>
-        /// <param name="_popupPageNavigationService"></param>
-        /// <param name="_locationServices"></param>
+        /// <param name="popupPageNavigationService"></param>
+        /// <param name="locationServices"></param>
         /// <param name="mausamServices"></param>
         public SearchLocationPopupPageViewModel(INavigationService navigationService, IPopupNavigation popupNavigation,
-            IPageDialogService pageDialogService, PopupPageNavigationService _popupPageNavigationService, ILocationServices _locationServices,
+            IPageDialogService pageDialogService, PopupPageNavigationService popupPageNavigationService, ILocationServices locationServices,
             IMausamServices mausamServices) : base(navigationService, pageDialogService, popupNavigation)
         {
             _navigationService = navigationService;
             _pageDialogService = pageDialogService;
             _popupNavigation = popupNavigation;
-            PopupPageNavigationService = _popupPageNavigationService;
-            locationServices = _locationServices;
+            _popupPageNavigationService = popupPageNavigationService;
+            _locationServices = locationServices;
             _mausamServices = mausamServices;
         }
         /// <summary>
@@ -210,7 +210,7 @@ namespace Mausam.Mobile.ViewModels.Shared
             {
                 { "homeSreen", locationModel }
             };
-            PopupPageNavigationService.GoBackAsync(navigationParameters);
+            _popupPageNavigationService.GoBackAsync(navigationParameters);
         }
         /// <summary>
         /// Task to be called to check if search items available.

@@ -17,7 +17,7 @@ namespace Mausam.Mobile.Views.Popup
         private Action<ObservableCollection<PopupItem>> onOKClick;
         public bool OkCancelButton { get; set; } = false;
 
-        public SingleSelectPopupPage(ObservableCollection<PopupItem> popupItems, string title, Action<ObservableCollection<PopupItem>> onOKClick, bool OkcancelButton = true)
+        public SingleSelectPopupPage(ObservableCollection<PopupItem> popupItems, string title, Action<ObservableCollection<PopupItem>> onOKClick, bool okCancelButton = true)
         {
             InitializeComponent();
 
@@ -27,7 +27,7 @@ namespace Mausam.Mobile.Views.Popup
             GlobalFunctions.DeepCopy(popupItems, ref popupItemsList);
             this.title = title;
             this.onOKClick = onOKClick;
-            OkCancelButton = OkcancelButton;
+            OkCancelButton = okCancelButton;
             okcancel.IsVisible = OkCancelButton;
             SetPopView();
         }
@@ -41,32 +41,32 @@ namespace Mausam.Mobile.Views.Popup
 
         private void OptionsListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            string SelectedValue = string.Empty;
+            string selectedTitle = string.Empty;
 
             foreach (var item in popupItemsList)
             {
                 if (item.IsSelected)
                 {
-                    SelectedValue = item.Title;
+                    selectedTitle = item.Title;
                 }
             }
 
-            PopupItem PI = e.Item as PopupItem;
+            PopupItem tappedItem = e.Item as PopupItem;
 
             // Tapping the item that is already selected does nothing, so the list never ends up
             // with no selection from a repeated tap.
-            if (PI.Title == SelectedValue)
+            if (tappedItem.Title == selectedTitle)
             {
                 return;
             }
             else
             {
-                if (!PI.IsSelected)
+                if (!tappedItem.IsSelected)
                 {
                     // Clearing every item before marking the tapped one keeps exactly one item
                     // selected at a time.
-                    popupItemsList.ForEach(OL => OL.IsSelected = false);
-                    PI.IsSelected = true;
+                    popupItemsList.ForEach(item => item.IsSelected = false);
+                    tappedItem.IsSelected = true;
 
                     // Without OK and Cancel buttons the first new pick is the answer, so it is
                     // returned and the popup closes at once.
@@ -78,7 +78,7 @@ namespace Mausam.Mobile.Views.Popup
                 }
                 else
                 {
-                    PI.IsSelected = false;
+                    tappedItem.IsSelected = false;
                 }
             }
         }

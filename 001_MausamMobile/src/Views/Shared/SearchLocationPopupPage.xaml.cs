@@ -60,24 +60,24 @@ public partial class SearchLocationPopupPage : PopupPage
             // leading space.
             string searchedString = e.NewTextValue.TrimEnd().ToLower();
 
-            List<LocationModel> exampleResult = null;
+            List<LocationModel> matchingLocations = null;
             // Any language other than English matches on StationName_Regional; only English
             // matches on Station.
             if (Singleton.Instanance.UserDetailsModel.PreferredLanguage != GlobalConstants.EnglishLanguageShortCode)
             {
-                exampleResult = searchLocationPopupPageViewModel.SearchLocationData?.
+                matchingLocations = searchLocationPopupPageViewModel.SearchLocationData?.
                   Where(i => i.StationName_Regional.ToLower().Contains(searchedString)).ToList();
             }
             if (Singleton.Instanance.UserDetailsModel.PreferredLanguage == GlobalConstants.EnglishLanguageShortCode)
             {
-                exampleResult = searchLocationPopupPageViewModel.SearchLocationData?.
+                matchingLocations = searchLocationPopupPageViewModel.SearchLocationData?.
                  Where(i => i.Station.ToLower().Contains(searchedString)).ToList();
             }
 
-            if (exampleResult != null && exampleResult.Count > 0)
+            if (matchingLocations != null && matchingLocations.Count > 0)
             {
                 searchLocationPopupPageViewModel.ListViewVisibility = true;
-                stateListView.ItemsSource = exampleResult;
+                stateListView.ItemsSource = matchingLocations;
             }
             else
             {
