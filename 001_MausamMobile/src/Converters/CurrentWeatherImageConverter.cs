@@ -151,7 +151,7 @@ namespace Mausam.Mobile.Converters
                                 {
                                     return "currentweather_33";
                                 }
-                                else if (weatherId == 36 || weatherId == 37 || weatherId == 85 || weatherId == 87 || weatherId == 88 || weatherId == 89 || weatherId == 89 || weatherId == 90)
+                                else if (weatherId == 36 || weatherId == 37 || weatherId == 85 || weatherId == 87 || weatherId == 88 || weatherId == 89 || weatherId == 90)
                                 {
                                     return "currentweather_36";
                                 }

@@ -13,7 +13,7 @@ namespace Mausam.Mobile.Effects
         /// Resolves to the platform effect registered under
         /// "Mausam.Mobile.Effects.&lt;ToolTipEffectName&gt;".
         /// </summary>
-        public ControlTooltipEffect() : base($"Mausam.Mobile.Effects.{GlobalConstants.ToolTipEffectName}")
+        public ControlTooltipEffect() : base($"{GlobalConstants.AppNamespace}.{GlobalConstants.ToolTipEffectName}")
         {
         }
     }

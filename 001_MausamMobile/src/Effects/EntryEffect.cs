@@ -13,7 +13,7 @@ namespace Mausam.Mobile.Effects
         /// "Mausam.Mobile.Effects.&lt;EntryEffectName&gt;". The platform side must register the
         /// same group and name, or the effect does nothing.
         /// </summary>
-        public EntryEffect() : base($"Mausam.Mobile.Effects.{Mausam.Mobile.GlobalHelpers.GlobalConstants.EntryEffectName}")
+        public EntryEffect() : base($"{Mausam.Mobile.GlobalHelpers.GlobalConstants.AppNamespace}.{Mausam.Mobile.GlobalHelpers.GlobalConstants.EntryEffectName}")
         {
         }
 

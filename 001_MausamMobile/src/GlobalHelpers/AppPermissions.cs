@@ -15,12 +15,11 @@ namespace Mausam.Mobile.GlobalHelpers
         public static async Task<bool> GetPermissions(List<Permission> permissions)
         {
             bool permissionsGranted = true;
-            var permissionsList = permissions;
             List<Permission> permissionsNeededList = new List<Permission>();
 
             try
             {
-                foreach (var permission in permissionsList)
+                foreach (var permission in permissions)
                 {
                     if (await CrossPermissions.Current.CheckPermissionStatusAsync(permission) != PermissionStatus.Granted)
                     {
@@ -35,16 +34,16 @@ namespace Mausam.Mobile.GlobalHelpers
 
             // This runs even when the list is empty or the status checks failed. A failure here is
             // not caught and propagates to the caller.
-            var dict = await CrossPermissions.Current.RequestPermissionsAsync(permissionsNeededList.ToArray());
+            var requestResults = await CrossPermissions.Current.RequestPermissionsAsync(permissionsNeededList.ToArray());
 
             try
             {
                 foreach (var permission in permissionsNeededList)
                 {
                     var status = PermissionStatus.Unknown;
-                    if (dict.ContainsKey(permission))
+                    if (requestResults.ContainsKey(permission))
                     {
-                        status = dict[permission];
+                        status = requestResults[permission];
                     }
 
                     // Unknown counts as granted, including when a permission is missing from the

@@ -38,7 +38,7 @@ namespace Mausam.Mobile.GlobalHelpers
         /// <summary>
         /// The MAUSAM_API_URL environment variable when set, else the production literal.
         /// </summary>
-        public static string CurrentBuildURL => System.Environment.GetEnvironmentVariable("MAUSAM_API_URL") ?? "https://weather-api.example:8444";
+        public static string CurrentBuildURL => System.Environment.GetEnvironmentVariable("MAUSAM_API_URL") ?? ProductionURL;
         /// <summary>
         /// This value has no unit stated here; check where it is consumed before changing it.
         /// </summary>

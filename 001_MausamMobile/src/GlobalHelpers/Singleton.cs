@@ -11,7 +11,7 @@ namespace Mausam.Mobile.GlobalHelpers
     // Restricting Object creation in one time.
     public class Singleton
     {
-        private IDBService<UserDetailsModel> dataBaseProvider;
+        private IDBService<UserDetailsModel> userDetailsProvider;
         private IDBService<LocationsData> locationDataProvider;
         /// <summary>
         /// Created lazily on the first read of Instanance; every later read returns the same
@@ -49,10 +49,10 @@ namespace Mausam.Mobile.GlobalHelpers
                 userDetailsModel = value;
                 // The table is cleared before the insert, so it holds at most one row. Assigning
                 // null leaves it empty.
-                dataBaseProvider.DeleteAll();
+                userDetailsProvider.DeleteAll();
                 if (value != null)
                 {
-                    dataBaseProvider.Insert(value);
+                    userDetailsProvider.Insert(value);
                 }
             }
         }
@@ -101,11 +101,11 @@ namespace Mausam.Mobile.GlobalHelpers
         {
             try
             {
-                dataBaseProvider = new DBServices<UserDetailsModel>();
+                userDetailsProvider = new DBServices<UserDetailsModel>();
                 locationDataProvider = new DBServices<LocationsData>();
                 // These assignments go through the setters, so the stored row is deleted and
                 // inserted again. An empty table gives null, and the table stays empty.
-                UserDetailsModel = dataBaseProvider.Get().FirstOrDefault();
+                UserDetailsModel = userDetailsProvider.Get().FirstOrDefault();
                 LocationDataModel = locationDataProvider.Get().FirstOrDefault();
             }
             catch (Exception ex)

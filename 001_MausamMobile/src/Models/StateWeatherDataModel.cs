@@ -22,13 +22,13 @@ namespace Mausam.Mobile.Models
 
         /// <summary>
         /// The current-weather and city-weather view models may be null, and each gets its own
-        /// fallback labels. _station must not be null, because its StationId is read
+        /// fallback labels. station must not be null, because its StationId is read
         /// unconditionally at the end.
         /// </summary>
-        public StateWeatherDataModel(CurrentWeatherViewModel currentWeatherViewModel, ObservableCollection<WeatherForecastModel> _weatherForecastModels
-            , ObservableCollection<DistrictWarningModel> _warningModels, ObservableCollection<WarningModel> _districtWarningModels,
+        public StateWeatherDataModel(CurrentWeatherViewModel currentWeatherViewModel, ObservableCollection<WeatherForecastModel> weatherForecastModels
+            , ObservableCollection<DistrictWarningModel> districtWarningModels, ObservableCollection<WarningModel> warningModels,
                                         CityWeatherViewModel cityWeatherViewModel,
-                                                ObservableCollection<RadarInfoModel> _radarInfoList, string _defaultBackgroundImageURL, Station _station)
+                                                ObservableCollection<RadarInfoModel> radarInfoList, string defaultBackgroundImageURL, Station station)
         {
             if (currentWeatherViewModel != null)
             {
@@ -69,7 +69,7 @@ namespace Mausam.Mobile.Models
             {
                 // The default background URL is stored only when there is no current weather, so
                 // the view has something to show in place of BackgroundImage.
-                DefaultBackgroundImageURl = _defaultBackgroundImageURL;
+                DefaultBackgroundImageURl = defaultBackgroundImageURL;
                 this.CurrentWeather = false;
                 this.WeatherDegress = AppResources.Label_NA;
                 DropPercentage = AppResources.Label_NA;
@@ -101,14 +101,14 @@ namespace Mausam.Mobile.Models
                 this.RainFall = AppResources.Label_NA;
             }
 
-            this.WeatherForecastDataList = _weatherForecastModels;
-            WarningDataList = _warningModels;
-            WarningMessageList = _districtWarningModels;
-            RadarInfoList = _radarInfoList;
-            this.Station = _station;
+            this.WeatherForecastDataList = weatherForecastModels;
+            WarningDataList = districtWarningModels;
+            WarningMessageList = warningModels;
+            RadarInfoList = radarInfoList;
+            this.Station = station;
             // This overwrites the StationId set from current weather, so the station passed in
             // always wins.
-            StationId = (int)_station.StationId;
+            StationId = (int)station.StationId;
 
         }
 
@@ -300,7 +300,7 @@ namespace Mausam.Mobile.Models
             districtWarningViewModel.DistrictWarningMessage.ForEach(s => { sb.Append(s.WarningMessage + "."); });
             WarningMessage = sb.ToString();
             ColorCode = districtWarningViewModel.ColorCode;
-            DateTime =DateTime = (DateTime)districtWarningViewModel.WarningDate;
+            DateTime = (DateTime)districtWarningViewModel.WarningDate;
             WarningDate = districtWarningViewModel.WarningDate.Value.ToString(GlobalConstants.DateMonthYearDateTimeFormate, new CultureInfo(Singleton.Instanance.UserDetailsModel.PreferredLanguage));
             District = districtWarningViewModel.District;
             Station = districtWarningViewModel.Station;
@@ -336,7 +336,7 @@ namespace Mausam.Mobile.Models
         public string TimeofIssue { get; set; }
         public string ValidUpto { get; set; }
         public string Message { get; set; }
-        public bool? Nowararning { get; set; }
+        public bool? IsWarningInForce { get; set; }
 
         /// <summary>
         /// Station and WarningDate must be non-null. Both the station name and the formatted date
@@ -345,13 +345,12 @@ namespace Mausam.Mobile.Models
         public WarningModel(WarningViewModel warningViewModel)
         {
             Station = warningViewModel.Station.ToUpper();
-            DateTime = ((DateTime)warningViewModel.WarningDate).ToString(GlobalConstants.DateMonthYearDateTimeFormate, new CultureInfo(Singleton.Instanance.UserDetailsModel.PreferredLanguage)).ToUpper(); ; 
+            DateTime = ((DateTime)warningViewModel.WarningDate).ToString(GlobalConstants.DateMonthYearDateTimeFormate, new CultureInfo(Singleton.Instanance.UserDetailsModel.PreferredLanguage)).ToUpper();
             ColorCode = warningViewModel.ColorCode;
             Message = warningViewModel.WarningMessage;
             TimeofIssue = warningViewModel.TimeOfIssue;
-            // The flag is the inverse of IsNoWarning, so true means a warning is in force despite
-            // the field name.
-            Nowararning = !warningViewModel.IsNoWarning;
+            // The flag is the inverse of IsNoWarning, so true means a warning is in force.
+            IsWarningInForce = !warningViewModel.IsNoWarning;
             ValidUpto = warningViewModel.ValidUpTo;
         }
     }
@@ -401,20 +400,19 @@ namespace Mausam.Mobile.Models
         /// RadarImageURL must be an absolute URI string, or the Uri constructor throws. Caching is
         /// off so each load fetches the latest radar image rather than a stale copy.
         /// </summary>
-        public RadarInfoModel(RadarInformationViewModel _radarInformationViewModel)
+        public RadarInfoModel(RadarInformationViewModel radarInformationViewModel)
         {
-            this.StationName = _radarInformationViewModel.StationName;
-            this.RadarImageURL = null;
+            this.StationName = radarInformationViewModel.StationName;
             this.RadarImageURL = new Xamarin.Forms.UriImageSource()
             {
-                Uri = new System.Uri(_radarInformationViewModel.RadarImageURL),
+                Uri = new System.Uri(radarInformationViewModel.RadarImageURL),
                 CachingEnabled = false
             };
-            this.RadarStation = _radarInformationViewModel.RadarStation;
-            this.StationId = _radarInformationViewModel.StationId;
-            this.IsDefault = _radarInformationViewModel.IsDefault;
-            this.Panels = _radarInformationViewModel.Panels;
-            this.Description = _radarInformationViewModel.Description;
+            this.RadarStation = radarInformationViewModel.RadarStation;
+            this.StationId = radarInformationViewModel.StationId;
+            this.IsDefault = radarInformationViewModel.IsDefault;
+            this.Panels = radarInformationViewModel.Panels;
+            this.Description = radarInformationViewModel.Description;
         }
     }
 }

@@ -5,16 +5,16 @@ namespace Mausam.Mobile.Models
     public class WeatherAppVersionModel : BaseModel
     {
         /// <summary>
-        /// The phone parameters fill the IPhone properties; all values are nullable as the server
+        /// The iPhone parameters fill the IPhone properties; all values are nullable as the server
         /// may omit them.
         /// </summary>
-        public WeatherAppVersionModel(int? id, string androidReleaseVersion, DateTime? androidReleaseDate, string phoneReleaseVersion, DateTime? phoneReleaseDate, bool? isForceUpdate)
+        public WeatherAppVersionModel(int? id, string androidReleaseVersion, DateTime? androidReleaseDate, string iPhoneReleaseVersion, DateTime? iPhoneReleaseDate, bool? isForceUpdate)
         {
             Id = id;
             AndroidReleaseVersion = androidReleaseVersion;
             AndroidReleaseDate = androidReleaseDate;
-            IPhoneReleaseVersion = phoneReleaseVersion;
-            IPhoneReleaseDate = phoneReleaseDate;
+            IPhoneReleaseVersion = iPhoneReleaseVersion;
+            IPhoneReleaseDate = iPhoneReleaseDate;
             IsForceUpdate = isForceUpdate;
         }
 

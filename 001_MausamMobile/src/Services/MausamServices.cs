@@ -42,7 +42,7 @@ namespace Mausam.Mobile.Services
                 methodName: nameof(CurrentLocationData)
                 );
 
-            if (response.Item2 != null && response.Item2 != null)
+            if (response.Item2 != null)
             {
                 // IsSuccessful is nullable; .Value throws if the server omits it.
                 if (response.Item2.IsSuccessful.Value)
@@ -55,7 +55,7 @@ namespace Mausam.Mobile.Services
                     ObservableCollection<WeatherForecastModel> weatherForecastModelList = new ObservableCollection<WeatherForecastModel>();
                     ObservableCollection<DistrictWarningModel> districtWarningModelList = new ObservableCollection<DistrictWarningModel>();
                     ObservableCollection<WarningModel> warningModelList = new ObservableCollection<WarningModel>();
-                    ObservableCollection<RadarInfoModel> listView = new System.Collections.ObjectModel.ObservableCollection<RadarInfoModel>();
+                    ObservableCollection<RadarInfoModel> radarInfoModelList = new System.Collections.ObjectModel.ObservableCollection<RadarInfoModel>();
 
                     Station station = new Station();
 
@@ -93,15 +93,15 @@ namespace Mausam.Mobile.Services
                     // A station without radars may come with no list at all.
                     foreach (var radarInformation in weatherInformationViewModel.RadarInformation ?? new List<RadarInformationViewModel>())
                     {
-                        listView.Add(new RadarInfoModel(radarInformation));
+                        radarInfoModelList.Add(new RadarInfoModel(radarInformation));
                     }
 
-                    foreach (var warnings in weatherInformationViewModel.Warnings)
+                    foreach (var warning in weatherInformationViewModel.Warnings)
                     {
-                        warningModelList.Add(new WarningModel(warnings));
+                        warningModelList.Add(new WarningModel(warning));
                     }
 
-                    response.Item1.Result = new StateWeatherDataModel(weatherInformationViewModel.CurrentWeather, weatherForecastModelList, districtWarningModelList, warningModelList, weatherInformationViewModel.CityWeather, listView, weatherInformationViewModel.DefaultBackGroundImageURL, station);
+                    response.Item1.Result = new StateWeatherDataModel(weatherInformationViewModel.CurrentWeather, weatherForecastModelList, districtWarningModelList, warningModelList, weatherInformationViewModel.CityWeather, radarInfoModelList, weatherInformationViewModel.DefaultBackGroundImageURL, station);
                 }
             }
 
@@ -120,7 +120,7 @@ namespace Mausam.Mobile.Services
                 var response = await Execute<ObservableCollection<LocationModel>, ResultClientOfListOfStationViewModel>(
                     action: () => weatherApi.WeatherGetStationsAsync(Singleton.Instanance.UserDetailsModel.PreferredLanguage), methodName: nameof(GetAllLocations));
 
-                if (response.Item2 != null && response.Item2 != null)
+                if (response.Item2 != null)
                 {
                     if (response.Item2.IsSuccessful.Value)
                     {
@@ -158,7 +158,7 @@ namespace Mausam.Mobile.Services
             var response = await Execute<string, ResultClientOfString>(
               action: () => _userApi.UserAddOrUpdateMobileTokensAsync(mobileTokenCreateViewModel), methodName: nameof(AddorUpdateToken));
 
-            if (response.Item2 != null && response.Item2 != null)
+            if (response.Item2 != null)
             {
                 if (response.Item2.IsSuccessful.Value)
                 {
@@ -178,7 +178,7 @@ namespace Mausam.Mobile.Services
         {
             var response = await Execute<WeatherAppVersionModel, ResultClientOfAppVersionDetailsViewModel>(action: () => weatherApi.WeatherGetAppVersionAsync(language), methodName: nameof(GetAppVersionAsync));
 
-            if (response.Item2 != null && response.Item2 != null)
+            if (response.Item2 != null)
             {
                 if (response.Item2.IsSuccessful.Value)
                 {

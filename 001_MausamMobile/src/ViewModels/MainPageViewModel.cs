@@ -56,7 +56,7 @@ namespace Mausam.Mobile.ViewModels
         private string _lessAndMoreLabelWeather;
         private string _lessAndMoreLabelWarning;
         private string _warningMessage;
-        private bool _nowararning;
+        private bool _isWarningInForce;
         private WarningModel _warningData;
         private bool _locationDetailsVisible;
         private bool _permissionMessageVisibility;
@@ -237,15 +237,15 @@ namespace Mausam.Mobile.ViewModels
             }
         }
 
-        public bool Nowararning
+        public bool IsWarningInForce
         {
             get
             {
-                return _nowararning;
+                return _isWarningInForce;
             }
             set
             {
-                SetProperty(ref _nowararning, value);
+                SetProperty(ref _isWarningInForce, value);
             }
         }
 
@@ -758,7 +758,7 @@ GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
             OfflineVisibility = false;
             LocationNoDatatring = string.Empty;
             PermissionMessageVisibility = false;
-            Nowararning = false;
+            IsWarningInForce = false;
             // The numeric coordinates update only when both strings parse; otherwise the previous
             // values stay and are reused by refresh and favourites, while the global string values
             // below still take the raw input.
@@ -870,11 +870,11 @@ GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
                     {
                         { "weatherData", WarningWeatherMessagePopupData }
                     };
-                    // Only the first message's Nowararning value decides whether the popup opens; a
-                    // null value opens none.
-                    if (WarningWeatherMessagePopupData[0].Nowararning == true)
+                    // Only the first message's IsWarningInForce value decides whether the popup
+                    // opens; a null value opens none.
+                    if (WarningWeatherMessagePopupData[0].IsWarningInForce == true)
                     {
-                        Nowararning = true;
+                        IsWarningInForce = true;
                         await _popupPageNavigationService.NavigateAsync(
 GlobalConstants.NavigationDailyWeatherPopupPage, NavParameters);
                         // IsWarningPopUpShown stays true once set, which keeps the app-version

@@ -64,7 +64,7 @@ namespace Mausam.Mobile.Droid.Models
         public string TimeofIssue { get; set; }
         public string ValidUpto { get; set; }
         public string Message { get; set; }
-        public bool? Nowararning { get; set; }
+        public bool? IsWarningInForce { get; set; }
         /// <summary>
         /// The display date uses SelectedLanguage, so that value must hold a valid culture name
         /// first; a null WarningDate throws.
@@ -76,9 +76,9 @@ namespace Mausam.Mobile.Droid.Models
             ColorCode = warningViewModel.ColorCode;
             Message = warningViewModel.WarningMessage;
             TimeofIssue = warningViewModel.TimeOfIssue;
-            // Inverts IsNoWarning, so Nowararning is true when a warning exists; a null
+            // Inverts IsNoWarning, so IsWarningInForce is true when a warning exists; a null
             // IsNoWarning stays null.
-            Nowararning = !warningViewModel.IsNoWarning;
+            IsWarningInForce = !warningViewModel.IsNoWarning;
             ValidUpto = warningViewModel.ValidUpTo;
         }
     }

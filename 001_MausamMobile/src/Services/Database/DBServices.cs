@@ -71,14 +71,11 @@ namespace Mausam.Mobile.Services.Database
         /// <returns>The row count.</returns>
         public int Count()
         {
-            int count = 0;
-            count = _connection.Table<T>().Count();
-            return count;
+            return _connection.Table<T>().Count();
         }
         public List<T> Get()
         {
-            var projects = _connection.Table<T>().ToList();
-            return projects;
+            return _connection.Table<T>().ToList();
         }
 
 
@@ -96,8 +93,7 @@ namespace Mausam.Mobile.Services.Database
             {
                 objects = objects.OrderBy(orderBy);
             }
-            var list = objects.ToList();
-            return list;
+            return objects.ToList();
         }
 
         /// <summary>
@@ -105,62 +101,52 @@ namespace Mausam.Mobile.Services.Database
         /// </summary>
         public T Get(string id)
         {
-            var project = _connection.Find<T>(id);
-            return project;
+            return _connection.Find<T>(id);
         }
         public T Get(Expression<Func<T, bool>> predicate)
         {
-            var project = _connection.Find<T>(predicate);
-            return project;
+            return _connection.Find<T>(predicate);
         }
         public int Insert(T entity)
         {
-            int result = _connection.Insert(entity);
-            return result;
+            return _connection.Insert(entity);
         }
         public int InsertOrReplace(T entity)
         {
-            int result = _connection.InsertOrReplace(entity);
-            return result;
+            return _connection.InsertOrReplace(entity);
         }
-        public int InsertOrReplaceAll(List<T> entity)
+        public int InsertOrReplaceAll(List<T> entities)
         {
             // A null list is treated as nothing to save and returns 0 rows.
-            if (entity == null)
+            if (entities == null)
             {
                 return 0;
             }
             // The last argument wraps all rows in one transaction, so a failure leaves none of
             // them written.
-            int result = _connection.InsertAll(entity, "OR REPLACE", true);
-            return result;
+            return _connection.InsertAll(entities, "OR REPLACE", true);
         }
-        public int InsertAll(List<T> entity)
+        public int InsertAll(List<T> entities)
         {
-            int result = _connection.InsertAll(entity, true);
-            return result;
+            return _connection.InsertAll(entities, true);
         }
         public int Update(T entity)
         {
-            var result = _connection.Update(entity);
-            return result;
+            return _connection.Update(entity);
         }
 
-        public int UpdateAll(List<T> entity)
+        public int UpdateAll(List<T> entities)
         {
-            var result = _connection.UpdateAll(entity, true);
-            return result;
+            return _connection.UpdateAll(entities, true);
         }
 
         public int Delete(T entity)
         {
-            var result = _connection.Delete(entity);
-            return result;
+            return _connection.Delete(entity);
         }
         public int DeleteAll()
         {
-            var result = _connection.DeleteAll<T>();
-            return result;
+            return _connection.DeleteAll<T>();
         }
         #endregion
 

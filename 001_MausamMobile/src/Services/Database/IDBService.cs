@@ -16,10 +16,10 @@ namespace Mausam.Mobile.Services.Database
         T Get(Expression<Func<T, bool>> predicate);
         int Insert(T entity);
         int InsertOrReplace(T entity);
-        int InsertOrReplaceAll(List<T> entity);
-        int InsertAll(List<T> entity);
+        int InsertOrReplaceAll(List<T> entities);
+        int InsertAll(List<T> entities);
         int Update(T entity);
-        int UpdateAll(List<T> entity);
+        int UpdateAll(List<T> entities);
         int Delete(T entity);
         int DeleteAll();
     }

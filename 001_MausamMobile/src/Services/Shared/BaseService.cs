@@ -26,7 +26,7 @@ namespace Mausam.Mobile.Services.Shared
         /// is never set to true here; the caller sets it after checking the response. With no
         /// network the action is not run and the response is default (null for reference types).
         /// </summary>
-        public async Task<(ServiceResult<TResult> item1, TResponse responseData)> Execute<TResult, TResponse>(Func<Task<TResponse>> action, bool isToHandleCommonScenarios = true, [CallerMemberName] string methodName = "")
+        public async Task<(ServiceResult<TResult> result, TResponse responseData)> Execute<TResult, TResponse>(Func<Task<TResponse>> action, bool isToHandleCommonScenarios = true, [CallerMemberName] string methodName = "")
         {
             var result = new ServiceResult<TResult>();
             TResponse responseData = default(TResponse);
