@@ -7,7 +7,7 @@ namespace Mausam.Mobile.Droid
         /// <summary>
         /// Base for API calls; it is ProductionURL (or the MAUSAM_API_URL setting) followed by "/api/".
         /// </summary>
-        public static string BaseUrl = System.Environment.GetEnvironmentVariable("MAUSAM_API_URL") is string url ? url + "/api/" : "https://forecast.example:8444/api/";
+        public static string BaseUrl = System.Environment.GetEnvironmentVariable("MAUSAM_API_URL") is string url ? url + "/api/" : ProductionURL + "/api/";
         public static string HindiLanguageShortCode = "hi-IN";
         public static string EnglishLanguageShortCode = "en-IN";
         /// <summary>

@@ -13,8 +13,7 @@ namespace Mausam.Mobile.Droid.Dependencies
         /// </summary>
         public string GetDeviceId()
         {
-            var id = Android.Provider.Settings.Secure.GetString(Application.Context.ContentResolver, Settings.Secure.AndroidId);
-            return id;
+            return Android.Provider.Settings.Secure.GetString(Application.Context.ContentResolver, Settings.Secure.AndroidId);
         }
     }
 }

@@ -12,12 +12,12 @@ namespace Mausam.Mobile.Droid.Dependencies
         /// </summary>
         public void SetStatusBar(Color color)
         {
-            var window = MainActivity.Instance;
+            var activity = MainActivity.Instance;
 
             if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
             {
-                window.Window.AddFlags(Android.Views.WindowManagerFlags.DrawsSystemBarBackgrounds);
-                window.Window.SetStatusBarColor((Color.Transparent).ToAndroid());
+                activity.Window.AddFlags(Android.Views.WindowManagerFlags.DrawsSystemBarBackgrounds);
+                activity.Window.SetStatusBarColor((Color.Transparent).ToAndroid());
             }
         }
     }

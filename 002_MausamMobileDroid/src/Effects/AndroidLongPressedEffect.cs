@@ -40,7 +40,7 @@ namespace Mausam.Mobile.Droid.Effects
         {
             // The flag is set before Execute so the command reads the current gesture.
             GlobalConstants.IsSingleClick = true;
-            Console.WriteLine("Invoking long click command");
+            Console.WriteLine(GlobalConstants.LongClickEffect);
             var command = LongPressedEffect.GetCommand(Element);
             command?.Execute(LongPressedEffect.GetCommandParameter(Element));
 
@@ -49,7 +49,7 @@ namespace Mausam.Mobile.Droid.Effects
         private void Control_LongClick(object sender, View.LongClickEventArgs e)
         {
             GlobalConstants.IsSingleClick = false;
-            Console.WriteLine("Invoking long click command");
+            Console.WriteLine(GlobalConstants.LongClickEffect);
             var command = LongPressedEffect.GetCommand(Element);
             command?.Execute(LongPressedEffect.GetCommandParameter(Element));
         }

@@ -13,10 +13,10 @@ namespace Mausam.Mobile.Droid.Effects
             // Applies only to native edit texts; other controls are left as they are.
             if (Control is FormsEditText frmEdt)
             {
-                var Editext = Element.Effects.FirstOrDefault(e => e is EntryEffect) as EntryEffect;
-                if (Editext != null)
+                var entryEffect = Element.Effects.FirstOrDefault(e => e is EntryEffect) as EntryEffect;
+                if (entryEffect != null)
                 {
-                    if (Editext.IsBorderLess)
+                    if (entryEffect.IsBorderLess)
                     {
                         // A null background removes the native underline, which makes the entry
                         // borderless. OnDetached does not restore it.

@@ -108,17 +108,17 @@ namespace Mausam.Mobile.Droid.Helpers
                     // Tapping the notification reopens MainActivity. ClearTop|SingleTop reuse a
                     // running instance instead of stacking a new one. The extras carry the whole
                     // message as JSON.
-                    var activity = new Intent(this, typeof(MainActivity));
-                    Android.App.TaskStackBuilder.Create(this).AddNextIntentWithParentStack(activity);
-                    activity.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
-                    activity.SetAction(Intent.ActionMain);
-                    activity.AddCategory(Intent.CategoryLauncher);
-                    activity.PutExtra("isFromNotification", true);
-                    activity.PutExtra("data", JsonConvert.SerializeObject(notificationMessage));
+                    var intent = new Intent(this, typeof(MainActivity));
+                    Android.App.TaskStackBuilder.Create(this).AddNextIntentWithParentStack(intent);
+                    intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                    intent.SetAction(Intent.ActionMain);
+                    intent.AddCategory(Intent.CategoryLauncher);
+                    intent.PutExtra(GlobalConstants.Notification, true);
+                    intent.PutExtra("data", JsonConvert.SerializeObject(notificationMessage));
                     // OneShot lets this pending intent be used only once. A request code of its own
                     // keeps Android from handing back an earlier message's pending intent, whose
                     // intent differs only in its extras.
-                    var pendingIntent = PendingIntent.GetActivity(this, new Random().Next(), activity, PendingIntentFlags.OneShot);
+                    var pendingIntent = PendingIntent.GetActivity(this, new Random().Next(), intent, PendingIntentFlags.OneShot);
                     var bigTextStyle = new Notification.BigTextStyle();
                     bigTextStyle.BigText(notificationMessage.Message);
                     if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
@@ -149,8 +149,7 @@ namespace Mausam.Mobile.Droid.Helpers
                     }
                     // A random ID keeps each alert as a separate notification instead of replacing
                     // the previous one.
-                    var random = new Random();
-                    notificationManager.Notify(random.Next(), notification);
+                    notificationManager.Notify(new Random().Next(), notification);
 
                 }
                 catch (Exception Ex)

@@ -20,8 +20,7 @@ namespace Mausam.Mobile.Droid.Renderers
 
         public CustomListViewRenderer(Context context) : base(context)
         {
-            var configuration = ViewConfiguration.Get(context);
-            mSlop = configuration.ScaledTouchSlop;
+            mSlop = ViewConfiguration.Get(context).ScaledTouchSlop;
         }
 
         protected override void OnElementChanged(ElementChangedEventArgs<ListView> e)

@@ -22,13 +22,12 @@ namespace Mausam.Mobile.Droid.TranslateLanguage
         /// </summary>
         public CultureInfo GetCurrentCultureInfo(string Language)
         {
-            var netLanguage = Language;
             var androidLocale = Locale.Default;
 
             System.Globalization.CultureInfo ci = null;
             try
             {
-                ci = new CultureInfo(netLanguage);
+                ci = new CultureInfo(Language);
             }
             catch (CultureNotFoundException cnfEx)
             {

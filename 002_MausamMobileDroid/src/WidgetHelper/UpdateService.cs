@@ -44,24 +44,24 @@ namespace Mausam.Mobile.Droid.WidgetHelper
     /// rebuild the widget itself.
     /// </summary>
     [BroadcastReceiver]
-    [IntentFilter(new[] { "com.renrotro.WIDGET_WAKEUP" })]
+    [IntentFilter(new[] { WidgetConsts.ActionWakeup })]
     public class AlarmReceiver : BroadcastReceiver
     {
         public override void OnReceive(Context context, Intent intent)
         {
-            if (intent.Action.Equals("com.renrotro.WIDGET_WAKEUP"))
+            if (intent.Action.Equals(WidgetConsts.ActionWakeup))
             {
-                Log.Debug("com.renrotro.WIDGET", "Wakeup alarm called");
+                Log.Debug(WidgetConsts.DebugTag, "Wakeup alarm called");
                 // A null timer is taken to mean periodic updates are not running.
                 if (Widget_White_Provider.widgetTimer == null)
                 {
-                    Log.Debug("com.renrotro.WIDGET", "Widget updating does not run, enforcing update...");
+                    Log.Debug(WidgetConsts.DebugTag, "Widget updating does not run, enforcing update...");
 
                     Toast.MakeText(context, "toast from OnReceived in background mode", ToastLength.Long).Show();
                 }
                 else
                 {
-                    Log.Debug("com.renrotro.WIDGET", "Widget updating runs, no action needed");
+                    Log.Debug(WidgetConsts.DebugTag, "Widget updating runs, no action needed");
                 }
             }
 
@@ -156,8 +156,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
         {
             try
             {
-                DBFilePath dBFilePath = new DBFilePath();
-                SQLiteConnection _sqldb = new SQLiteConnection(dBFilePath.GetDBFilePath(AndroidConstants.DbName));
+                SQLiteConnection _sqldb = new SQLiteConnection(new DBFilePath().GetDBFilePath(AndroidConstants.DbName));
                 // Reads the single saved location stored under key 0 (null when none is saved).
                 var location = _sqldb.Find<LocationsData>(0);
                 _sqldb.Close();
@@ -197,8 +196,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                             widgetView.SetTextViewText(Resource.Id.txt_weather_state, stateWeather);
                             widgetView.SetTextViewText(Resource.Id.txt_degree, degrees);
                             widgetView.SetTextViewText(Resource.Id.txt_updated_at, updatedTime);
-                            int WeatherImage = GetWeatherImage(mobileDataResponse?.Data?.CurrentWeather);
-                            widgetView.SetImageViewResource(Resource.Id.image_weather_layer, WeatherImage);
+                            widgetView.SetImageViewResource(Resource.Id.image_weather_layer, GetWeatherImage(mobileDataResponse?.Data?.CurrentWeather));
                             widgetView.SetViewVisibility(Resource.Id.widget_weather_view, ViewStates.Visible);
                             // Hides the message panel that the offline or no-location branches may
                             // have shown.
@@ -245,191 +243,191 @@ namespace Mausam.Mobile.Droid.WidgetHelper
                 {
                     if (currentweathermodel.Nebulosity != null)
                     {
-                        var n = currentweathermodel.Weather;
-                        var t = currentweathermodel.Nebulosity;
+                        var weatherId = currentweathermodel.Weather;
+                        var cloudId = currentweathermodel.Nebulosity;
 
                         if (currentweathermodel.IsAWSStation == false)
                         {
                             // Weather codes up to 3 are drawn from the cloud value alone: for
                             // example, Nebulosity 4 gives n03h.
-                            if (n <= 3)
+                            if (weatherId <= 3)
                             {
-                                if (t == 0)
+                                if (cloudId == 0)
                                 {
                                     ImageResource = Resource.Drawable.n00h;
                                 }
-                                else if (t == 1)
+                                else if (cloudId == 1)
                                 {
                                     ImageResource = Resource.Drawable.n01h;
                                 }
-                                else if (t == 2 || t == 3)
+                                else if (cloudId == 2 || cloudId == 3)
                                 {
                                     ImageResource = Resource.Drawable.n02h;
                                 }
-                                else if (t == 4)
+                                else if (cloudId == 4)
                                 {
                                     ImageResource = Resource.Drawable.n03h;
                                 }
-                                else if ((t == 5) || (t == 6) || (t == 7) || (t == 8))
+                                else if ((cloudId == 5) || (cloudId == 6) || (cloudId == 7) || (cloudId == 8))
                                 {
                                     ImageResource = Resource.Drawable.n04h;
                                 }
 
                             }
 
-                            else if (n > 3)
+                            else if (weatherId > 3)
                             {
                                 //DUST
-                                if (n == 4)
+                                if (weatherId == 4)
                                 {
                                     ImageResource = Resource.Drawable.n27h;
                                 }
                                 //HAZE 
-                                else if (n == 5)
+                                else if (weatherId == 5)
                                 {
                                     ImageResource = Resource.Drawable.n05h;
                                 }
                                 //SMOKE
-                                else if (n == 6)
+                                else if (weatherId == 6)
                                 {
                                     ImageResource = Resource.Drawable.n06h;
                                 }
                                 //Hot
-                                else if ((n == 7) || (n == 30) || (n == 31) || (n == 32))
+                                else if ((weatherId == 7) || (weatherId == 30) || (weatherId == 31) || (weatherId == 32))
                                 {
                                     ImageResource = Resource.Drawable.n07h;
                                 }
 
                                 //DRIZZLE
-                                else if (n == 8)
+                                else if (weatherId == 8)
                                 {
                                     ImageResource = Resource.Drawable.n08h;
                                 }
 
                                 //RAIN
-                                else if (n == 9)
+                                else if (weatherId == 9)
                                 {
                                     ImageResource = Resource.Drawable.n09h;
                                 }
                                 //RAINSHOWER/RAIN - RAINSHOWERY
-                                else if (n == 10)
+                                else if (weatherId == 10)
                                 {
                                     ImageResource = Resource.Drawable.n10h;
                                 }
 
 
                                 //CLEAR/CLEAR
-                                else if (n == 11 || n == 12)
+                                else if (weatherId == 11 || weatherId == 12)
                                 {
                                     ImageResource = Resource.Drawable.n11h;
                                 }
-                                else if (n == 13 || n == 17 || n == 29)
+                                else if (weatherId == 13 || weatherId == 17 || weatherId == 29)
                                 {
                                     ImageResource = Resource.Drawable.n12h;
                                 }
-                                else if (n == 14 || n == 15 || n == 16 || n == 21)
+                                else if (weatherId == 14 || weatherId == 15 || weatherId == 16 || weatherId == 21)
                                 {
                                     ImageResource = Resource.Drawable.n13h;
                                 }
-                                else if (n == 18)//WIND
+                                else if (weatherId == 18)//WIND
                                 {
                                     ImageResource = Resource.Drawable.n14h;
                                 }
-                                else if (n == 19) //TORNADO
+                                else if (weatherId == 19) //TORNADO
                                 {
                                     ImageResource = Resource.Drawable.n15h;
                                 }
-                                else if (n == 20 || n == 50 || n == 51 || n == 52 || n == 53 || n == 58 || n == 59)
+                                else if (weatherId == 20 || weatherId == 50 || weatherId == 51 || weatherId == 52 || weatherId == 53 || weatherId == 58 || weatherId == 59)
                                 {
                                     ImageResource = Resource.Drawable.n16h;
                                 }
-                                else if (n == 22 || n == 38)
+                                else if (weatherId == 22 || weatherId == 38)
                                 {
                                     ImageResource = Resource.Drawable.n17h;
                                 }
-                                else if (n == 23 || n == 83 || n == 84)
+                                else if (weatherId == 23 || weatherId == 83 || weatherId == 84)
                                 {
                                     ImageResource = Resource.Drawable.n18h;
                                 }
-                                else if (n == 24 || n == 56 || n == 57)
+                                else if (weatherId == 24 || weatherId == 56 || weatherId == 57)
                                 {
                                     ImageResource = Resource.Drawable.n19h;
                                 }
-                                else if (n == 25)
+                                else if (weatherId == 25)
                                 {
                                     ImageResource = Resource.Drawable.n20h;
                                 }
-                                else if (n == 26)
+                                else if (weatherId == 26)
                                 {
                                     ImageResource = Resource.Drawable.n21h;
                                 }
-                                else if (n == 27 || n == 93 || n == 94 || n == 97 || n == 99)
+                                else if (weatherId == 27 || weatherId == 93 || weatherId == 94 || weatherId == 97 || weatherId == 99)
                                 {
                                     ImageResource = Resource.Drawable.n22h;
                                 }
-                                else if (n == 28 || n == 40 || n == 41 || n == 42 || n == 43 || n == 45 || n == 46 || n == 47 || n == 49)
+                                else if (weatherId == 28 || weatherId == 40 || weatherId == 41 || weatherId == 42 || weatherId == 43 || weatherId == 45 || weatherId == 46 || weatherId == 47 || weatherId == 49)
                                 {
                                     ImageResource = Resource.Drawable.n23h;
                                 }
-                                else if (n == 33 || n == 34 || n == 35)
+                                else if (weatherId == 33 || weatherId == 34 || weatherId == 35)
                                 {
                                     ImageResource = Resource.Drawable.n24h;
                                 }
-                                else if (n == 36 || n == 37 || n == 85 || n == 87 || n == 88 || n == 89 || n == 89 || n == 90)
+                                else if (weatherId == 36 || weatherId == 37 || weatherId == 85 || weatherId == 87 || weatherId == 88 || weatherId == 89 || weatherId == 90)
                                 {
                                     ImageResource = Resource.Drawable.n25h;
                                 }
                                 //FOGGY
-                                else if (n == 39 || n == 86)
+                                else if (weatherId == 39 || weatherId == 86)
                                 {
                                     ImageResource = Resource.Drawable.n26h;
                                 }
-                                else if (n == 44 || n == 48)
+                                else if (weatherId == 44 || weatherId == 48)
                                 {
                                     ImageResource = Resource.Drawable.n28h;
                                 }
-                                else if (n == 54)
+                                else if (weatherId == 54)
                                 {
                                     ImageResource = Resource.Drawable.n29h;
                                 }
-                                else if (n == 60 || n == 61 || n == 62 || n == 64)
+                                else if (weatherId == 60 || weatherId == 61 || weatherId == 62 || weatherId == 64)
                                 {
                                     ImageResource = Resource.Drawable.n30h;
                                 }
-                                else if (n == 65 || n == 66 || n == 67 || n == 81)
+                                else if (weatherId == 65 || weatherId == 66 || weatherId == 67 || weatherId == 81)
                                 {
                                     ImageResource = Resource.Drawable.n32h;
                                 }
                                 //HEAVY RAIN
-                                else if (n == 68 || n == 69)
+                                else if (weatherId == 68 || weatherId == 69)
                                 {
                                     ImageResource = Resource.Drawable.n33h;
                                 }
                                 //SEVERE THUNDER STORM
-                                else if (n == 70 || n == 71 || n == 72 || n == 73 || n == 74 || n == 75)
+                                else if (weatherId == 70 || weatherId == 71 || weatherId == 72 || weatherId == 73 || weatherId == 74 || weatherId == 75)
                                 {
                                     ImageResource = Resource.Drawable.n34h;
                                 }
                                 //FOG/LOW VISIBLITY
-                                else if (n == 76 || n == 77 || n == 78 || n == 79)
+                                else if (weatherId == 76 || weatherId == 77 || weatherId == 78 || weatherId == 79)
                                 {
                                     ImageResource = Resource.Drawable.n35h;
                                 }
                                 //PLEASANT
-                                else if (n == 80)
+                                else if (weatherId == 80)
                                 {
                                     ImageResource = Resource.Drawable.n36h;
                                 }
                                 //Cool
-                                else if (n == 82)
+                                else if (weatherId == 82)
                                 {
                                     ImageResource = Resource.Drawable.n37h;
                                 }
-                                else if (n == 91 || n == 92 || n == 95 || n == 96)
+                                else if (weatherId == 91 || weatherId == 92 || weatherId == 95 || weatherId == 96)
                                 {
                                     ImageResource = Resource.Drawable.n38h;
                                 }
-                                else if (n == 98)
+                                else if (weatherId == 98)
                                 {
                                     ImageResource = Resource.Drawable.n39h;
                                 }
@@ -448,10 +446,10 @@ namespace Mausam.Mobile.Droid.WidgetHelper
         /// </summary>
         public static void RegisterClicks(Context context, RemoteViews widgetView)
         {
-            Intent thisWidget = new Intent(context, typeof(Widget_White_Provider));
-            thisWidget.SetAction(AppWidgetManager.ActionAppwidgetUpdate);
+            Intent updateIntent = new Intent(context, typeof(Widget_White_Provider));
+            updateIntent.SetAction(AppWidgetManager.ActionAppwidgetUpdate);
             widgetView.SetOnClickPendingIntent(Resource.Id.lay_widget_root, GetPendingSelfIntent(context, "WidgetClick"));
-            widgetView.SetOnClickPendingIntent(Resource.Id.image_refresh, GetPendingSelfIntent(context, "RefreshLayout"));
+            widgetView.SetOnClickPendingIntent(Resource.Id.image_refresh, GetPendingSelfIntent(context, GlobalConstants.RefreshLayout));
         }
 
         public static PendingIntent GetPendingSelfIntent(Context context, string action)

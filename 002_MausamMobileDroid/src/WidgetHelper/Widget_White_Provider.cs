@@ -53,22 +53,22 @@ namespace Mausam.Mobile.Droid.WidgetHelper
 
         public override void OnDisabled(Context context)
         {
-            Android.Util.Log.Debug("com.renrotro.WIDGET", "Disabling the widget");
+            Android.Util.Log.Debug(WidgetConsts.DebugTag, "Disabling the widget");
             if (widgetTimer != null)
             {
-                Android.Util.Log.Debug("com.renrotro.WIDGET", "Stopping timer");
+                Android.Util.Log.Debug(WidgetConsts.DebugTag, "Stopping timer");
                 // Disabling the timer stops further ticks but keeps the instance, so later checks
                 // in AlarmReceiver still see a non-null timer.
                 widgetTimer.Enabled = false;
             }
-            else Android.Util.Log.Debug("com.renrotro.WIDGET", "Timer is null");
+            else Android.Util.Log.Debug(WidgetConsts.DebugTag, "Timer is null");
 
             base.OnDisabled(context);
         }
 
         private void OnTimedEvent(Object sender, System.Timers.ElapsedEventArgs e)
         {
-            Android.Util.Log.Debug("com.renrotro.WIDGET", "Updating status...");
+            Android.Util.Log.Debug(WidgetConsts.DebugTag, "Updating status...");
 
             // Posts to the main looper because the timer elapses on a thread-pool thread.
             new Handler(Looper.MainLooper).Post(async () =>
@@ -92,7 +92,7 @@ namespace Mausam.Mobile.Droid.WidgetHelper
             });
         }
 
-        private static string UpdateClick = "RefreshLayout";
+        private static string UpdateClick = GlobalConstants.RefreshLayout;
         private static string widgetClick = "WidgetClick";
         // base.OnReceive runs first so the standard update and disable actions still reach
         // OnUpdate and OnDisabled.
