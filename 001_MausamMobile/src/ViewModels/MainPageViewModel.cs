@@ -558,8 +558,7 @@ namespace Mausam.Mobile.ViewModels
                 {
                     { "radarData", radarInfoModel }
                 };
-                await _popupPageNavigationService.NavigateAsync(
-GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
+                await _popupPageNavigationService.NavigateAsync(GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
             }
         }
 
@@ -875,8 +874,7 @@ GlobalConstants.NavigationRadarDetailsPopupPage, navparamter);
                     if (WarningWeatherMessagePopupData[0].IsWarningInForce == true)
                     {
                         IsWarningInForce = true;
-                        await _popupPageNavigationService.NavigateAsync(
-GlobalConstants.NavigationDailyWeatherPopupPage, NavParameters);
+                        await _popupPageNavigationService.NavigateAsync(GlobalConstants.NavigationDailyWeatherPopupPage, NavParameters);
                         // IsWarningPopUpShown stays true once set, which keeps the app-version
                         // check below from running after a warning popup.
                         IsWarningPopUpShown = true;
